@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Link : MonoBehaviour
+{
+    public void OpenFacebook()
+    {
+        Application.OpenURL("https://www.facebook.com/NormerioStudio/");
+    }
+    
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class RunaPromocao : MonoBehaviour
+{
+    public float reajuste = 0.5f;
+    void Start()
+    {
+        GameManager gm = GameManager.Instance;
+        gm.ReajustarPrecos(reajuste);
+    }
+}

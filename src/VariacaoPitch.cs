@@ -1,0 +1,16 @@
+/*
+ * Randomises the AudioSource pitch once in Awake within range of its set value: a pitch of 1 with
+ * range 0.1 gives 0.9 to 1.1.
+ */
+using UnityEngine;
+
+public class VariacaoPitch : MonoBehaviour
+{
+    public float range = 0.1f;
+
+    private void Awake()
+    {
+        AudioSource _source = GetComponent<AudioSource>();
+        _source.pitch = Random.Range(_source.pitch - range, _source.pitch + range);
+    }
+}
