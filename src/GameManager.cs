@@ -94,6 +94,17 @@ public class GameManager : MonoBehaviour
         {
             TogglePause();
         }
+
+        if (anuncioFechado)
+        {
+            anuncioFechado = false;
+            if (rewarded)
+            {
+                apresentandoResultado = false;
+                RecompensarAnuncio();
+            }
+            CancelarAnuncio(rewarded);
+        }
     }
 
     public void TogglePause()
@@ -134,7 +145,10 @@ public class GameManager : MonoBehaviour
         if (mostrarGameOver)
         {
             apresentandoResultado = true;
-            Invoke("MostrarMenuGameOver", 2f);
+            if (!anuncioMostrado && AdManager.Instance.RewardedVideoIsLoad())
+                Invoke("MostrarDialogoAnuncio", 2f);
+            else
+                Invoke("MostrarMenuGameOver", 2f);
         }
     }
 

@@ -15,6 +15,12 @@ public class SlotArma : MonoBehaviour
     public Button botaoSlot;
     private Inventario inventario;
 
+    private void Start()
+    {
+        inventario = GameObject.FindGameObjectWithTag("Player").GetComponent<Inventario>();
+        botaoSlot.onClick.AddListener(TrocarArma);
+    }
+
     public void SetAtivo(bool ativo)
     {
         moldura.sprite = ativo ? molduraAtiva : molduraPadrao;
