@@ -30,7 +30,11 @@ public abstract class Partida : IDisposable
     protected string Tela() => Jogo.Tela();
 
     /// <summary>The text that a line of the screen shows for the object called nome.</summary>
-    protected string Linha(string nome) => Tela().Split('\n').FirstOrDefault(l => l.StartsWith(nome + ":") || l.StartsWith("[" + nome + "]") || l.StartsWith("(" + nome + ")"));
+    protected string Linha(string nome) => Linhas(nome).FirstOrDefault();
+
+    /// <summary>The screen's lines for the object called nome; "(nome" or "[nome" match as they are.</summary>
+    protected string[] Linhas(string nome) => Tela().Split('\n').Where(l => "([".Contains(nome[0]) ? l.StartsWith(nome)
+        : l.StartsWith(nome + ":") || l.StartsWith("[" + nome + "]") || l.StartsWith("(" + nome + ")")).ToArray();
 
     protected static T Componente<T>(string nome) => Jogo.Achar(nome).GetComponent<T>();
 
@@ -42,5 +46,54 @@ public abstract class Partida : IDisposable
         Assert.Empty(Motor.excecoes);
         Motor.Reiniciar();
         Directory.Delete(pasta, true);
+    }
+}
+
+public abstract class PartidaEmJogo : Partida
+{
+    protected static GameObject Jogador => GameObject.FindGameObjectWithTag("Player");
+    protected static GameObject[] Inimigos => GameObject.FindGameObjectsWithTag("Inimigo").Where(i => i.GetComponent<VidaInimigo>().vidaAtual > 0).ToArray();
+
+    /// <summary>From the menu into the chosen map with the chosen character, past the first-match help.</summary>
+    protected void EntrarNaPartida(params string[] antesDeJogar)
+    {
+        Jogar("clicar Jogar", "clicar ConfirmarMapa");
+        Jogar(antesDeJogar);
+        Jogar("clicar JogarPersonagem", "esperar 1.2");
+        if (Jogo.Achar("Dispensar") != null) Jogar("clicar Dispensar");
+    }
+
+    protected void Mirar(Vector3 ponto)
+    {
+        Vector3 p = Camera.main.WorldToScreenPoint(ponto);
+        Jogar(FormattableString.Invariant($"mouse {p.x:F0} {p.y:F0}"));
+    }
+
+    /// <summary>Walks with the movement axes until the player stands near the point.</summary>
+    protected void IrPara(Vector3 destino, float perto = 0.5f)
+    {
+        for (int i = 0; i < 1000; i++)
+        {
+            Vector3 falta = destino - Jogador.transform.position;
+            falta.y = 0;
+            if (falta.magnitude < perto) break;
+            Jogar(FormattableString.Invariant($"eixo Horizontal {Mathf.Clamp(falta.x, -1, 1):F2}"), FormattableString.Invariant($"eixo Vertical {Mathf.Clamp(falta.z, -1, 1):F2}"));
+        }
+        Jogar("eixo Horizontal 0", "eixo Vertical 0");
+    }
+
+    /// <summary>Aims at the nearest live enemy and fires until n enemies have died.</summary>
+    protected void Abater(int n)
+    {
+        int mortos = 0;
+        for (int i = 0; i < 3000 && mortos < n; i++)
+        {
+            GameObject alvo = Inimigos.OrderBy(x => (x.transform.position - Jogador.transform.position).magnitude).FirstOrDefault();
+            if (alvo == null) { Jogar("esperar 0.2"); continue; }
+            VidaInimigo vida = alvo.GetComponent<VidaInimigo>();
+            Mirar(alvo.transform.position + Vector3.up);
+            Jogar("segurar Fire1", "soltar Fire1");
+            if (vida.vidaAtual <= 0) mortos++;
+        }
     }
 }
