@@ -536,8 +536,8 @@ public static class Cenas
         GameObject armamentoMensageiro = Loja<Armamento>(p, "TriShotgun", 7, 7, 100, new[] { "Tri-Shotgun", "Tri-Escopeta" }, a => a.armamento = p.triShotgun).gameObject;
         GameObject armamentoGuerreira = Loja<Armamento>(p, "EspadaFogo", 7, 7, 100, new[] { "Fire Sword", "Espada de Fogo" }, a => a.armamento = p.espadaFogo).gameObject;
         Loja<Armamento>(p, "Arco", -7, 7, 100, new[] { "Bow", "Arco" }, a => a.armamento = p.armaProjetil);
-        GameObject especialMensageiro = Loja<ArmamentoEspecial>(p, "Bombas", 7, -7, 150, new[] { "Bombs", "Bombas" }, a => a.armamentoEspecial = p.armaArremesso).gameObject;
-        GameObject especialGuerreira = Loja<ArmamentoEspecial>(p, "Pipocas", 7, -7, 150, new[] { "Popcorn", "Pipoca" }, a => a.armamentoEspecial = p.arremessoPipoca).gameObject;
+        GameObject especialMensageiro = Loja<ArmamentoEspecial>(p, "Bombas", 7, -7, 120, new[] { "Bombs", "Bombas" }, a => a.armamentoEspecial = p.armaArremesso).gameObject;
+        GameObject especialGuerreira = Loja<ArmamentoEspecial>(p, "Pipocas", 7, -7, 120, new[] { "Popcorn", "Pipoca" }, a => a.armamentoEspecial = p.arremessoPipoca).gameObject;
         gameManager.exclusivosMensageiro = new[] { armamentoMensageiro, especialMensageiro };
         gameManager.exclusivosGuerreira = new[] { armamentoGuerreira, especialGuerreira };
         var upgrades = new (BarracaFeira.PowerUp tipo, float x, float z, string ingles, string portugues)[] {

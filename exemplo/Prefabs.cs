@@ -66,7 +66,7 @@ public class Prefabs
 
         AnimationClip morte = Cenas.Clipe("Die", 1f, (0.1f, "EfeitosMorte", 0), (1f, "Destruir", 0));
         pombo = Inimigo("Pombo", 100, 100, 1, 20, morte);
-        Cenas.Add<SphereCollider>(pombo, s => { s.isTrigger = true; s.radius = 1.6f; s.center = new Vector3(0, 1, 0); });
+        Cenas.Add<SphereCollider>(pombo, s => { s.isTrigger = true; s.radius = 1f; s.center = new Vector3(0, 1, 0); });
         Cenas.Add<MovimentoInimigo>(pombo);
         Cenas.Add<AtaqueInimigo>(pombo);
 

@@ -146,7 +146,7 @@ public static class Jogo
         if (clicavel || (go.GetComponent<Image>() is Image img && img.sprite != null))
         {
             string valor = go.GetComponent<Toggle>() is Toggle t ? (t.isOn ? " = ligado" : " = desligado")
-                : go.GetComponent<Slider>() is Slider s ? " = " + s.value.ToString(CultureInfo.InvariantCulture) : "";
+                : go.GetComponent<Slider>() is Slider s ? " = " + s.value.ToString("0.##", CultureInfo.InvariantCulture) : "";
             sb.AppendLine((clicavel ? "[" + go.name + "]" : "(" + go.name + ")") + Conteudo(go) + valor);
             return;
         }
