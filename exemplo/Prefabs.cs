@@ -61,14 +61,14 @@ public class Prefabs
         armaArremesso = Arremesso("ArmaArremesso", "Bomb", "Bomba", bomba, 60);
         arremessoPipoca = Arremesso("ArremessoPipoca", "Popcorn", "Pipoca", pipoca, 0);
         espada = Espada<ExplosivoFenda>("Espada", "Sword", "Espada", fenda, e => e.efeitoExplosao = fenda);
-        espadaFogo = Espada<ExplosivoFogo>("EspadaFogo", "Fire Sword", "Espada de Fogo", fendaFogo, e => e.efeitoQueimando = efeito);
-        espadaGelo = Espada<ExplosivoGelo>("EspadaGelo", "Ice Sword", "Espada de Gelo", fendaGelo, e => e.efeitoCongelado = efeito);
+        espadaFogo = Espada<ExplosivoFogo>("EspadaFogo", "Fire Sword", "Espada de Fogo", fendaFogo, e => { e.efeitoQueimando = efeito; e.danoExplosao = 30; });
+        espadaGelo = Espada<ExplosivoGelo>("EspadaGelo", "Ice Sword", "Espada de Gelo", fendaGelo, e => { e.efeitoCongelado = efeito; e.danoExplosao = 30; });
 
         AnimationClip morte = Cenas.Clipe("Die", 1f, (0.1f, "EfeitosMorte", 0), (1f, "Destruir", 0));
         pombo = Inimigo("Pombo", 100, 100, 1, 20, morte);
         Cenas.Add<SphereCollider>(pombo, s => { s.isTrigger = true; s.radius = 1f; s.center = new Vector3(0, 1, 0); });
         Cenas.Add<MovimentoInimigo>(pombo);
-        Cenas.Add<AtaqueInimigo>(pombo);
+        Cenas.Add<AtaqueInimigo>(pombo, a => a.dano = 5);
 
         pombaMaga = Inimigo("PombaMaga", 10, 35, 3, 40, morte, Cenas.Clipe("Ataque", 0.4f, (0.2f, "Atacar", 0)));
         Cenas.Add<MovimentoPombaMaga>(pombaMaga);
@@ -238,7 +238,7 @@ public class Prefabs
             v.altura = 1;
             v.nome = nome;
         });
-        Cenas.Add<LootManager>(go, l => { l.probabilidades = new float[] { 50, 15, 5, 30 }; l.itens = new[] { dinheiro, caixaMunicao, runaLoot, null }; });
+        Cenas.Add<LootManager>(go, l => { l.probabilidades = new float[] { 40, 25, 15, 20 }; l.itens = new[] { dinheiro, caixaMunicao, runaLoot, null }; });
         Cenas.Add<Inimigo>(go, i => { i.probabilidadeBase = probabilidadeBase; i.probabilidadeMaxima = probabilidadeMaxima; i.round = round; });
         GameObject hud = Cenas.Obj("Fala", go.transform, 0, 2.5f, 0);
         Cenas.Add<TextMesh>(hud);

@@ -91,6 +91,8 @@ public abstract class PartidaEmJogo : Partida
             GameObject alvo = Inimigos.OrderBy(x => (x.transform.position - Jogador.transform.position).magnitude).FirstOrDefault();
             if (alvo == null) { Jogar("esperar 0.2"); continue; }
             VidaInimigo vida = alvo.GetComponent<VidaInimigo>();
+            Vector3 longe = Jogador.transform.position - alvo.transform.position;
+            if (longe.magnitude < 2) IrPara(Jogador.transform.position + longe.normalized * 3, 1);
             Mirar(alvo.transform.position + Vector3.up);
             Jogar("segurar Fire1", "soltar Fire1");
             if (vida.vidaAtual <= 0) mortos++;

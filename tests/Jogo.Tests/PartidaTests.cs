@@ -97,4 +97,82 @@ public class PartidaTests : PartidaEmJogo
         Assert.Equal("NomeArma: Pistol", Linha("NomeArma"));
         Assert.Equal("TextoMunicao: 14 / " + (municao[1] - 15), Linha("TextoMunicao"));
     }
+
+    [Fact]
+    public void PomboPersegueMordeECongelaPorUmTempo()
+    {
+        SaveManager.Instance.SalvarDesbloqueavel("Guerreira", true, false);
+        Selecionar(9);
+        EntrarNaPartida("clicar PersonagemProximo");
+        Assert.Equal("NomeArma: Ice Sword", Linha("NomeArma"));
+
+        GameObject pombo = Esperar(i => true);
+        Vector3 antes = pombo.transform.position;
+        Jogar("esperar 1");
+        float velocidade = RoundManager.Instance.VelocidadeInimigo;
+        Assert.Equal(velocidade, (pombo.transform.position - antes).magnitude, 1);
+        Assert.True((pombo.transform.position - Jogador.transform.position).magnitude < (antes - Jogador.transform.position).magnitude);
+
+        Esperar(i => i == pombo && (i.transform.position - Jogador.transform.position).magnitude < 1.5f);
+        Jogar("esperar 0.6");
+        Assert.True(Jogador.GetComponent<VidaJogador>().vidaAtual <= 95);
+
+        Mirar(pombo.transform.position);
+        Jogar("tecla Fire1", "esperar 0.5", "tecla Fire1", "esperar 0.5");
+        Assert.Equal(0, pombo.GetComponent<VidaInimigo>().vidaAtual);
+        Jogar("esperar 0.2");
+        Assert.False(pombo.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled);
+
+        GameObject outro = Esperar(i => (i.transform.position - Jogador.transform.position).magnitude is > 5 and < 6);
+        Mirar(outro.transform.position);
+        Jogar("segurar Fire1", "esperar 2.1", "soltar Fire1", "esperar 0.5");
+        UnityEngine.AI.NavMeshAgent nav = outro.GetComponent<UnityEngine.AI.NavMeshAgent>();
+        Assert.Equal(21, outro.GetComponent<VidaInimigo>().vidaAtual);
+        Assert.Equal(velocidade / 2, nav.speed, 3);
+        Jogar("esperar 2");
+        Assert.Equal(velocidade, nav.speed, 3);
+    }
+
+    [Fact]
+    public void AbatesPontuamCarregamAUltimateEPassamORound()
+    {
+        EntrarNaPartida();
+        GameObject alvo = Esperar(i => true);
+        Abater(1);
+        Assert.Equal(20, Score.pontos);
+        Assert.Equal("ManaInfo: 20 / 1000", Linha("ManaInfo"));
+        Assert.Equal(51, RoundManager.Instance.VidaInimigo);
+        Assert.Equal(6, RoundManager.Instance.TotalInimigos);
+
+        Abater(5);
+        Assert.Equal(120, Score.pontos);
+        Assert.Contains(Motor.Objetos, o => o.GetComponent<Loot>() != null);
+        Jogar("esperar 0.1");
+        Assert.Equal("Round: 2", Linha("Round"));
+        Assert.Equal(7, RoundManager.Instance.TotalInimigos);
+        Assert.Equal(54, Esperar(i => true).GetComponent<VidaInimigo>().vidaAtual);
+    }
+
+    [Fact]
+    public void ColetaveisDaoPontosMoedasMunicaoERunas()
+    {
+        EntrarNaPartida();
+        RunaManager runas = GameObject.FindGameObjectWithTag("RunaManager").GetComponent<RunaManager>();
+        List<string> coletados = new List<string>();
+        for (int i = 0; i < 30 && coletados.Count < 3; i++)
+        {
+            Abater(1);
+            foreach (Loot l in Motor.Objetos.Select(o => o.GetComponent<Loot>()).Where(l => l != null && !coletados.Contains(l.GetType().Name)).ToArray())
+            {
+                int pontos = Score.pontos, moedas = MoedaManager.saldoPartida;
+                string municao = Linha("TextoMunicao").Split('/')[0];
+                IrPara(l.transform.position);
+                if (l is Dinheiro) { Assert.Equal(pontos + 10, Score.pontos); Assert.Equal(moedas + 5, MoedaManager.saldoPartida); }
+                if (l is CaixaMunicao) Assert.Equal(municao + "/ 150", Linha("TextoMunicao"));
+                if (l is RunaLoot) Assert.Single(runas.GetRunasColetadas());
+                coletados.Add(l.GetType().Name);
+            }
+        }
+        Assert.Equal(3, coletados.Count);
+    }
 }
