@@ -303,6 +303,7 @@ public static class Cenas
             personagem.idPersonagem = id;
             personagem.meshRenderer = personagem.GetComponent<SkinnedMeshRenderer>();
         }
+        Add<Permanencia>(Obj("MusicaMenu"), m => Add<AudioSource>(m.gameObject));
         GameObject pomba = Obj("Pomba", null, 2, 0, 0);
         Dialogos(pomba, true, new[] { "Coo!", "Nice to see you!" }, new[] { "Pru!", "Que bom te ver!" });
         GameObject balao = Obj("Balao", pomba.transform, 0, 2, 0);

@@ -150,7 +150,7 @@ public static class Jogo
             sb.AppendLine((clicavel ? "[" + go.name + "]" : "(" + go.name + ")") + Conteudo(go) + valor);
             return;
         }
-        string texto = go.GetComponent<Text>() is Text tx && tx.enabled && tx.color.a > 0 ? tx.text
+        string texto = go.GetComponent<Text>() is Text tx && tx.enabled && tx.color.a >= 0.1f ? tx.text
             : go.GetComponent<TextMesh>()?.text ?? go.GetComponent<TextMeshPro>()?.text;
         if (!string.IsNullOrEmpty(texto)) sb.AppendLine(go.name + ": " + texto.Replace("\n", " | "));
         foreach (Transform filho in Enumerable.Range(0, go.transform.childCount).Select(go.transform.GetChild).ToArray()) Listar(filho.gameObject, sb);
@@ -160,7 +160,7 @@ public static class Jogo
     {
         StringBuilder sb = new StringBuilder();
         if (go.GetComponent<Image>() is Image img && img.sprite != null) sb.Append(" <" + img.sprite.name + ">");
-        if (go.GetComponent<Text>() is Text t && t.enabled && t.color.a > 0 && t.text.Length > 0) sb.Append(" " + t.text.Replace("\n", " | "));
+        if (go.GetComponent<Text>() is Text t && t.enabled && t.color.a >= 0.1f && t.text.Length > 0) sb.Append(" " + t.text.Replace("\n", " | "));
         for (int i = 0; i < go.transform.childCount; i++)
             if (go.transform.GetChild(i).gameObject.activeInHierarchy) sb.Append(Conteudo(go.transform.GetChild(i).gameObject));
         return sb.ToString();

@@ -20,6 +20,7 @@ public class Score : MonoBehaviour
     {
         texto = GetComponent<Text>();
         pontos = 0;
+        pontosAcumulados = 0;
         pontuacaoAnterior = pontos;
         AtualizarScore(0);
     }

@@ -175,4 +175,207 @@ public class PartidaTests : PartidaEmJogo
         }
         Assert.Equal(3, coletados.Count);
     }
+
+    void TocarEm(GameObject alvo)
+    {
+        Vector3 p = Camera.main.WorldToScreenPoint(alvo.transform.position + Vector3.up);
+        Jogar(System.FormattableString.Invariant($"tocar {p.x:F0} {p.y:F0}"));
+    }
+
+    [Fact]
+    public void LojaDaPartidaVendeComPontosEDobraOPreco()
+    {
+        EntrarNaPartida();
+        Abater(6);
+        Assert.Equal(120, Score.pontos);
+        GameObject dano = Jogo.Achar("BarracaDanoArma");
+        IrPara(dano.transform.position);
+        Assert.Equal("NomeItem: Damage", Linha("NomeItem"));
+        Assert.Equal("PrecoItem: 50 pts", Linha("PrecoItem"));
+        Jogar("tecla Buy");
+        Assert.Equal(70, Score.pontos);
+        Assert.Equal("PrecoItem: 100 pts", Linha("PrecoItem"));
+        Assert.Equal("DanoArma: 40", Linha("DanoArma"));
+        Jogar("tecla Buy");
+        Assert.Equal(70, Score.pontos);
+        Assert.Equal("DanoArma: 40", Linha("DanoArma"));
+
+        GameObject velocidade = Jogo.Achar("BarracaVelocidadeJogador");
+        IrPara(velocidade.transform.position);
+        int pontos = Score.pontos;
+        TocarEm(velocidade);
+        Assert.Equal(pontos - 50, Score.pontos);
+        Assert.Equal("VelocidadeInfo: 70", Linha("VelocidadeInfo"));
+        IrPara(Vector3.zero);
+        Assert.Null(Linha("NomeItem"));
+    }
+
+    [Fact]
+    public void UltimateSoComManaJogaBombasOuFortaleceArmas()
+    {
+        EntrarNaPartida();
+        Jogar("tecla Ultimate");
+        Assert.Equal("ManaInsuficiente: Not enough mana", Linha("ManaInsuficiente"));
+        Jogar("esperar 2");
+        Assert.Null(Linha("ManaInsuficiente"));
+
+        Ultimate ultimate = Jogador.GetComponent<Ultimate>();
+        ultimate.AddPontos(1000);
+        Assert.Equal("TextoUltimate: ULTIMATE!", Linha("TextoUltimate"));
+        Jogar("tecla Ultimate", "esperar 0.5");
+        Assert.True(Motor.Objetos.Count(o => o.name == "Bomba(Clone)") >= 5);
+        Assert.Equal("ManaInfo: 0 / 1000", Linha("ManaInfo"));
+        Jogar("esperar 6");
+        Assert.DoesNotContain(Motor.Objetos, o => o.name == "Bomba(Clone)");
+    }
+
+    [Fact]
+    public void BombaArremessadaFereQuemEstaNoAlcance()
+    {
+        EntrarNaPartida();
+        Abater(6);
+        IrPara(Jogo.Achar("Bombas").transform.position);
+        Jogar("tecla Buy");
+        Assert.Equal("NomeArma: Bomb", Linha("NomeArma"));
+        IrPara(Vector3.zero);
+        GameObject alvo = Esperar(i => i.transform.position.magnitude < 8);
+        GameObject longe = Inimigos.OrderBy(i => (i.transform.position - alvo.transform.position).magnitude).Last();
+        Mirar(alvo.transform.position);
+        Jogar("segurar Fire1", "esperar 0.5");
+        Assert.StartsWith("[Forca] = 1.5", Linha("Forca"));
+        Jogar("soltar Fire1", "esperar 1.5");
+        Assert.Equal(0, alvo.GetComponent<VidaInimigo>().vidaAtual);
+        Assert.True((longe.transform.position - alvo.transform.position).magnitude > 5);
+        Assert.Equal(54, longe.GetComponent<VidaInimigo>().vidaAtual);
+        Assert.Equal("TextoMunicao: 0 / 5", Linha("TextoMunicao"));
+    }
+
+    static T Coletavel<T>() where T : Loot => Motor.Objetos.Select(o => o.GetComponent<T>()).FirstOrDefault(l => l != null);
+
+    void Morrer()
+    {
+        VidaJogador vida = Jogador.GetComponent<VidaJogador>();
+        for (int i = 0; i < 600 && vida.vidaAtual > 0; i++) Jogar("esperar 0.1");
+        Assert.Equal(0, vida.vidaAtual);
+    }
+
+    [Fact]
+    public void MorteComVidaExtraReviveSenaoOResultadoContaESalva()
+    {
+        Selecionar(5);
+        EntrarNaPartida();
+        for (int i = 0; i < 20 && Coletavel<RunaLoot>() == null; i++) Abater(1);
+        RunaLoot runa = Coletavel<RunaLoot>();
+        IrPara(runa.transform.position);
+        Runa coletada = GameObject.FindGameObjectWithTag("RunaManager").GetComponent<RunaManager>().GetRunasColetadas().Single();
+        if (Coletavel<Dinheiro>() is Dinheiro dinheiro) IrPara(dinheiro.transform.position);
+        int vidaAntes = Jogador.GetComponent<VidaJogador>().vidaAtual;
+        Jogar("esperar 0.5");
+        Assert.True(Jogador.GetComponent<VidaJogador>().vidaAtual < vidaAntes);
+
+        Morrer();
+        Jogar("esperar 5.2");
+        Assert.Equal("VidaInfo: 100 / 100", Linha("VidaInfo"));
+        Morrer();
+        int pontos = Score.pontosAcumulados, moedas = MoedaManager.saldoPartida, round = RoundManager.Instance.roundAtual;
+        Jogar("esperar 2.1", "clicar Cancelar", "esperar 5");
+        Assert.Equal("ResultadoPontos: " + pontos, Linha("ResultadoPontos"));
+        Assert.Equal("ResultadoRounds: " + round, Linha("ResultadoRounds"));
+        Assert.Equal("ResultadoMoedas: " + moedas, Linha("ResultadoMoedas"));
+        Assert.Equal("ResultadoMoedasTotal: " + moedas, Linha("ResultadoMoedasTotal"));
+        Assert.Equal("(RunaResultado(Clone)) <" + coletada.Referencia + ">", Linha("(RunaResultado(Clone))"));
+
+        Jogar("clicar Restart", "esperar 0.1");
+        Assert.Equal("Pontos: 0", Linha("Pontos"));
+        Jogar("tecla Pause", "clicar MenuPrincipal", "esperar 0.1", "clicar Loja", "clicar AbrirInventario");
+        Assert.Equal("Saldo: " + moedas, Linha("Saldo"));
+        Assert.StartsWith("(" + coletada.Nome + ") <" + coletada.Referencia + ">", Linha("(" + coletada.Nome + ")"));
+    }
+
+    [Fact]
+    public void AnuncioDaUmaChanceUmaVezEOBannerAparecePausaSimPausaNao()
+    {
+        EntrarNaPartida();
+        Jogar("clicar Pausar", "clicar Continuar", "clicar Pausar");
+        Assert.Equal("Anúncio: banner na tela", Tela().Split('\n').Last(l => l.Length > 0));
+        Jogar("clicar Continuar");
+        Assert.DoesNotContain("Anúncio", Tela());
+
+        Morrer();
+        Jogar("esperar 2.1");
+        Assert.Equal("TituloAnuncio: One more chance?", Linha("TituloAnuncio"));
+        Jogar("clicar Assistir", "esperar 5.2");
+        Assert.Equal("VidaInfo: 100 / 100", Linha("VidaInfo"));
+        Assert.Null(Linha("TituloAnuncio"));
+        Morrer();
+        Jogar("esperar 2.1");
+        Assert.Null(Linha("TituloAnuncio"));
+        Assert.Equal("TituloResultado: Result", Linha("TituloResultado"));
+    }
+
+    [Fact]
+    public void PausaParaOJogoMostraAjudaEVoltaAoMenu()
+    {
+        EntrarNaPartida();
+        GameObject pombo = Esperar(i => true);
+        Jogar("tecla Pause");
+        Assert.Equal("[Continuar] Continue", Linha("Continuar"));
+        Assert.Equal(0, Time.timeScale);
+        Vector3 parado = pombo.transform.position;
+        Jogar("esperar 1");
+        Assert.Equal(parado, pombo.transform.position);
+
+        Jogar("clicar Controles", "tecla Pause", "tecla Cancel");
+        Assert.Equal("ControlesTITULO: Controls Guide", Linha("ControlesTITULO"));
+        Assert.Equal(0, Time.timeScale);
+        Jogar("clicar FecharAjuda", "tecla Cancel");
+        Assert.Null(Linha("Continuar"));
+        Assert.Equal(1, Time.timeScale);
+        Jogar("esperar 0.5");
+        Assert.NotEqual(parado, pombo.transform.position);
+
+        Jogar("tecla Pause", "clicar MenuPrincipal");
+        Assert.Equal("Menu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void ComportamentosDeCenaFazemSuaParte()
+    {
+        Transform mensageiro = Jogo.Achar("Mensageiro").transform;
+        Quaternion antes = mensageiro.rotation;
+        Assert.Equal("Pomba: Coo!", Linha("Pomba"));
+        Assert.NotNull(Linha("Balao"));
+        Jogar("esperar 2");
+        Assert.Equal("Pomba: Nice to see you!", Linha("Pomba"));
+        Assert.Null(Linha("Balao"));
+        Assert.NotEqual(antes, mensageiro.rotation);
+        Jogar("tecla Mouse0");
+        antes = mensageiro.rotation;
+        Jogar("esperar 1");
+        Assert.Equal(antes, mensageiro.rotation);
+        Jogar("esperar 2");
+        Assert.NotNull(Linha("Balao"));
+        Assert.Equal(Jogo.Achar("Cursor").GetComponent<ToggleCursor>().cursorMenu, Cursor.textura);
+
+        EntrarNaPartida();
+        Assert.NotNull(Jogo.Achar("MusicaMenu"));
+        Assert.Equal(Jogo.Achar("Ajuda").GetComponent<ToggleCursor>().cursorMira, Cursor.textura);
+        Transform modelo = Jogo.Achar("Arco/Modelo").transform;
+        antes = modelo.rotation;
+        Jogar("esperar 0.5");
+        Assert.NotEqual(antes, modelo.rotation);
+        Assert.Equal(72, Jogo.Achar("Cenario").GetComponent<MeshFilter>().mesh.vertexCount);
+        Assert.Null(Jogo.Achar("Banco"));
+
+        IrPara(Jogo.Achar("ZonaAudio").transform.position);
+        Assert.True(Jogo.Achar("Ambiente").GetComponent<AudioSource>().enabled);
+        IrPara(new Vector3(0, 0, -28));
+        GameObject pombo = Esperar(i => i.transform.position.z < -18);
+        Jogar("esperar 1");
+        Assert.Equal(0, pombo.GetComponent<VidaInimigo>().vidaAtual);
+        float[] tons = Inimigos.Select(i => i.GetComponent<AudioSource>().pitch).ToArray();
+        Assert.All(tons, t => Assert.InRange(t, 0.9f, 1.1f));
+        Assert.Equal("VelocidadeInfo: 60", Linha("VelocidadeInfo"));
+        Assert.Equal("(Avatar) <Placeholder>", Linha("Avatar"));
+    }
 }
