@@ -98,4 +98,47 @@ public abstract class PartidaEmJogo : Partida
             if (vida.vidaAtual <= 0) mortos++;
         }
     }
+
+    protected void Selecionar(params int[] ids)
+    {
+        RunaDatabase db = GameObject.FindGameObjectWithTag("RunaManager").GetComponent<RunaDatabase>();
+        SaveManager.Instance.SalvarRunasSelecionadas(ids.Select(db.FindById).ToList(), true);
+        Reabrir();
+    }
+
+    protected void Guerreira(params int[] runas)
+    {
+        SaveManager.Instance.SalvarDesbloqueavel("Guerreira", true, false);
+        Selecionar(runas);
+        EntrarNaPartida("clicar PersonagemProximo");
+    }
+
+    /// <summary>Runs time until a live enemy meets the condition.</summary>
+    protected GameObject Esperar(Func<GameObject, bool> condicao, float segundos = 15)
+    {
+        for (int i = 0; i < segundos * 10; i++)
+        {
+            GameObject achado = Inimigos.FirstOrDefault(condicao);
+            if (achado != null) return achado;
+            Jogar("esperar 0.1");
+        }
+        return null;
+    }
+
+    protected static float Distancia(GameObject a) => (a.transform.position - Jogador.transform.position).magnitude;
+
+    protected static T Coletavel<T>() where T : Loot => Motor.Objetos.Select(o => o.GetComponent<T>()).FirstOrDefault(l => l != null);
+
+    protected void Morrer()
+    {
+        VidaJogador vida = Jogador.GetComponent<VidaJogador>();
+        for (int i = 0; i < 600 && vida.vidaAtual > 0; i++) Jogar("esperar 0.1");
+        Assert.Equal(0, vida.vidaAtual);
+    }
+
+    protected void TocarEm(GameObject alvo)
+    {
+        Vector3 p = Camera.main.WorldToScreenPoint(alvo.transform.position + Vector3.up);
+        Jogar(FormattableString.Invariant($"tocar {p.x:F0} {p.y:F0}"));
+    }
 }

@@ -5,24 +5,6 @@ using Xunit;
 
 public class PartidaTests : PartidaEmJogo
 {
-    void Selecionar(params int[] ids)
-    {
-        RunaDatabase db = GameObject.FindGameObjectWithTag("RunaManager").GetComponent<RunaDatabase>();
-        SaveManager.Instance.SalvarRunasSelecionadas(ids.Select(db.FindById).ToList(), true);
-        Reabrir();
-    }
-
-    GameObject Esperar(System.Func<GameObject, bool> condicao, float segundos = 15)
-    {
-        for (int i = 0; i < segundos * 10; i++)
-        {
-            GameObject achado = Inimigos.FirstOrDefault(condicao);
-            if (achado != null) return achado;
-            Jogar("esperar 0.1");
-        }
-        return null;
-    }
-
     [Fact]
     public void PartidaComecaComAjudaRunasEPrimeiroRound()
     {
@@ -176,12 +158,6 @@ public class PartidaTests : PartidaEmJogo
         Assert.Equal(3, coletados.Count);
     }
 
-    void TocarEm(GameObject alvo)
-    {
-        Vector3 p = Camera.main.WorldToScreenPoint(alvo.transform.position + Vector3.up);
-        Jogar(System.FormattableString.Invariant($"tocar {p.x:F0} {p.y:F0}"));
-    }
-
     [Fact]
     public void LojaDaPartidaVendeComPontosEDobraOPreco()
     {
@@ -248,15 +224,6 @@ public class PartidaTests : PartidaEmJogo
         Assert.True((longe.transform.position - alvo.transform.position).magnitude > 5);
         Assert.Equal(54, longe.GetComponent<VidaInimigo>().vidaAtual);
         Assert.Equal("TextoMunicao: 0 / 5", Linha("TextoMunicao"));
-    }
-
-    static T Coletavel<T>() where T : Loot => Motor.Objetos.Select(o => o.GetComponent<T>()).FirstOrDefault(l => l != null);
-
-    void Morrer()
-    {
-        VidaJogador vida = Jogador.GetComponent<VidaJogador>();
-        for (int i = 0; i < 600 && vida.vidaAtual > 0; i++) Jogar("esperar 0.1");
-        Assert.Equal(0, vida.vidaAtual);
     }
 
     [Fact]
