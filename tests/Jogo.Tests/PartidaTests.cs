@@ -83,9 +83,7 @@ public class PartidaTests : PartidaEmJogo
     [Fact]
     public void PomboPersegueMordeECongelaPorUmTempo()
     {
-        SaveManager.Instance.SalvarDesbloqueavel("Guerreira", true, false);
-        Selecionar(9);
-        EntrarNaPartida("clicar PersonagemProximo");
+        Guerreira(9);
         Assert.Equal("NomeArma: Ice Sword", Linha("NomeArma"));
 
         GameObject pombo = Esperar(i => true);
