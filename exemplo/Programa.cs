@@ -20,6 +20,7 @@ public static class Programa
     public static void Main()
     {
         Jogo.Iniciar();
+        Console.WriteLine("Comandos: clicar NOME, valor NOME X, tecla/segurar/soltar BOTAO, eixo NOME X, mouse X Y, tocar X Y, apontar NOME, arrastar NOME DESTINO, esperar S, tela");
         Console.Write(Jogo.Tela());
         string linha;
         while (!Motor.Encerrado && (linha = Console.ReadLine()) != null) Jogo.Executar(linha, Console.Out);

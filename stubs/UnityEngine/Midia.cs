@@ -69,10 +69,7 @@ namespace UnityEngine
                 bool fim = tempoClipe >= clipe.length;
                 foreach (AnimationEvent e in clipe.events)
                     if (e.time >= antes && (e.time < tempoClipe || fim) && !destruido)
-                    {
-                        if (e.time == 0 && antes > 0) continue;
                         gameObject.SendMessage(e.functionName, e.floatParameter);
-                    }
                 if (fim) clipe = null;
             }
             foreach (string g in gatilhos.ToArray())

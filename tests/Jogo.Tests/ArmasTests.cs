@@ -28,10 +28,8 @@ public class ArmasTests : PartidaEmJogo
     {
         EntrarNaPartida();
         Abater(6);
-        IrPara(Jogo.Achar("Arco").transform.position);
-        Jogar("tecla Buy");
+        Comprar("Arco");
         Assert.Equal("[SlotArma2] <MolduraAtiva> <Bow>", Linha("SlotArma2"));
-        IrPara(Vector3.zero);
         GameObject alvo = Esperar(i => Distancia(i) < 12 && i.transform.position.z > 3);
         Mirar(alvo.transform.position + Vector3.up);
         Jogar("tecla Fire1");
@@ -45,9 +43,7 @@ public class ArmasTests : PartidaEmJogo
     {
         EntrarNaPartida();
         Abater(6);
-        IrPara(Jogo.Achar("TriShotgun").transform.position);
-        Jogar("tecla Buy");
-        IrPara(Vector3.zero);
+        Comprar("TriShotgun");
         GameObject alvo = Esperar(i => Distancia(i) < 6);
         Mirar(alvo.transform.position + Vector3.up);
         Jogar("tecla Fire1");

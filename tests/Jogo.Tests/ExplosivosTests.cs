@@ -4,18 +4,11 @@ using Xunit;
 
 public class ExplosivosTests : PartidaEmJogo
 {
-    void Comprar(string item)
-    {
-        Score.AtualizarScore(200);
-        IrPara(Jogo.Achar(item).transform.position);
-        Jogar("tecla Buy");
-        IrPara(Vector3.zero);
-    }
-
     [Fact]
     public void EspecialDeFogoQueimaAosPoucos()
     {
         Guerreira();
+        Score.AtualizarScore(200);
         Comprar("EspadaFogo");
         Assert.Equal("NomeArma: Fire Sword", Linha("NomeArma"));
         Jogador.GetComponent<Ultimate>().AddPontos(20);
@@ -34,6 +27,7 @@ public class ExplosivosTests : PartidaEmJogo
     public void PipocaAtraiOsPombosEExplode()
     {
         Guerreira();
+        Score.AtualizarScore(200);
         Comprar("Pipocas");
         Assert.Equal("NomeArma: Popcorn", Linha("NomeArma"));
         GameObject pombo = Esperar(i => Distancia(i) < 8);

@@ -141,4 +141,12 @@ public abstract class PartidaEmJogo : Partida
         Vector3 p = Camera.main.WorldToScreenPoint(alvo.transform.position + Vector3.up);
         Jogar(FormattableString.Invariant($"tocar {p.x:F0} {p.y:F0}"));
     }
+
+    /// <summary>Walks to a shop item, buys it with Buy and walks back to the middle.</summary>
+    protected void Comprar(string item)
+    {
+        IrPara(Jogo.Achar(item).transform.position);
+        Jogar("tecla Buy");
+        IrPara(Vector3.zero);
+    }
 }

@@ -208,10 +208,8 @@ public class PartidaTests : PartidaEmJogo
     {
         EntrarNaPartida();
         Abater(6);
-        IrPara(Jogo.Achar("Bombas").transform.position);
-        Jogar("tecla Buy");
+        Comprar("Bombas");
         Assert.Equal("NomeArma: Bomb", Linha("NomeArma"));
-        IrPara(Vector3.zero);
         GameObject alvo = Esperar(i => i.transform.position.magnitude < 8);
         GameObject longe = Inimigos.OrderBy(i => (i.transform.position - alvo.transform.position).magnitude).Last();
         Mirar(alvo.transform.position);
