@@ -14,7 +14,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Alpha1, Alpha2, Alpha3, Escape, Space, Return }
+    public enum KeyCode { None, Alpha1, Alpha2, Alpha3 }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
@@ -38,7 +38,6 @@ namespace UnityEngine
         public static bool GetButton(string nome) => segurados.Contains(nome);
         public static bool GetButtonDown(string nome) => apertados.Contains(nome);
         public static bool GetButtonUp(string nome) => soltos.Contains(nome);
-        public static bool GetKey(KeyCode k) => GetButton(k.ToString());
         public static bool GetKeyDown(KeyCode k) => GetButtonDown(k.ToString());
         public static bool GetMouseButton(int b) => GetButton("Mouse" + b);
         public static bool GetMouseButtonDown(int b) => GetButtonDown("Mouse" + b);
@@ -106,6 +105,8 @@ namespace UnityEngine
     public static class Cursor
     {
         public static bool visible { get; set; } = true;
+
+        /// <summary>The texture the cursor shows now (the cursor's state; not Unity API).</summary>
         public static Texture2D textura { get; private set; }
 
         public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) => textura = texture;
@@ -113,7 +114,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static Action quitting;
+        public static event Action quitting;
 
         public static string persistentDataPath
         {
@@ -136,6 +137,8 @@ namespace UnityEngine
         }
 
         public static void OpenURL(string url) => Console.Out.WriteLine("Application.OpenURL: " + url);
+
+        internal static void Limpar() => quitting = null;
     }
 
     public static class PlayerPrefs

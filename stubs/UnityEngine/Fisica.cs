@@ -40,7 +40,6 @@ namespace UnityEngine
     {
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
-        public float distance { get; internal set; }
         public Collider collider { get; internal set; }
         public Transform transform => collider?.transform;
     }
@@ -48,9 +47,7 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 
     public abstract class Collider : Component
@@ -100,8 +97,6 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
@@ -113,14 +108,7 @@ namespace UnityEngine
         internal Vector3? novaPosicao;
         internal Quaternion? novaRotacao;
 
-        public void AddForce(Vector3 f) => AddForce(f, ForceMode.Force);
-
-        public void AddForce(Vector3 f, ForceMode modo)
-        {
-            if (modo == ForceMode.Impulse) velocity += f / mass;
-            else if (modo == ForceMode.VelocityChange) velocity += f;
-            else forca += modo == ForceMode.Force ? f / mass : f;
-        }
+        public void AddForce(Vector3 f) => forca += f / mass;
 
         public void MovePosition(Vector3 p) => novaPosicao = p;
         public void MoveRotation(Quaternion q) => novaRotacao = q;
@@ -144,7 +132,7 @@ namespace UnityEngine
                 if (!Fisica.Intersecao(ray, c, out float t, out Vector3 normal) || t > melhor) continue;
                 melhor = t;
                 achou = true;
-                hitInfo = new RaycastHit { point = ray.GetPoint(t), normal = normal, distance = t, collider = c };
+                hitInfo = new RaycastHit { point = ray.GetPoint(t), normal = normal, collider = c };
             }
             return achou;
         }

@@ -79,7 +79,7 @@ namespace UnityEngine
             Input.Limpar();
             Fisica.Limpar();
             PlayerPrefs.caminhoCarregado = null;
-            Application.quitting = null;
+            Application.Limpar();
             UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.Limpar();
             GoogleMobileAds.Api.RewardBasedVideoAd.Limpar();
         }

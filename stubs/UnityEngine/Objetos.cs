@@ -178,11 +178,9 @@ namespace UnityEngine
 
         public bool CompareTag(string t) => gameObject.CompareTag(t);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type tipo) => gameObject.GetComponent(tipo);
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-        public void SendMessage(string metodo) => gameObject.SendMessage(metodo);
     }
 
     public class Transform : Component
@@ -286,7 +284,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0.5f;
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
