@@ -151,17 +151,21 @@ public static class Jogo
             sb.AppendLine((clicavel ? "[" + go.name + "]" : "(" + go.name + ")") + Conteudo(go) + valor);
             return;
         }
-        string texto = go.GetComponent<Text>() is Text tx && tx.enabled && tx.color.a >= 0.1f ? tx.text
-            : go.GetComponent<TextMesh>()?.text ?? go.GetComponent<TextMeshPro>()?.text;
+        string texto = TextoVisivel(go) ?? go.GetComponent<TextMesh>()?.text ?? go.GetComponent<TextMeshPro>()?.text;
         if (!string.IsNullOrEmpty(texto)) sb.AppendLine(go.name + ": " + texto.Replace("\n", " | "));
-        foreach (Transform filho in Enumerable.Range(0, go.transform.childCount).Select(go.transform.GetChild).ToArray()) Listar(filho.gameObject, sb);
+        for (int i = 0; i < go.transform.childCount; i++) Listar(go.transform.GetChild(i).gameObject, sb);
     }
+
+    /// <summary>The text of the object's UI Text, folded to one line, when the Text shows at all.</summary>
+    static string TextoVisivel(GameObject go) =>
+        go.GetComponent<Text>() is Text t && t.enabled && t.color.a >= 0.1f ? t.text.Replace("\n", " | ") : null;
 
     static string Conteudo(GameObject go)
     {
         StringBuilder sb = new StringBuilder();
         if (go.GetComponent<Image>() is Image img && img.sprite != null) sb.Append(" <" + img.sprite.name + ">");
-        if (go.GetComponent<Text>() is Text t && t.enabled && t.color.a >= 0.1f && t.text.Length > 0) sb.Append(" " + t.text.Replace("\n", " | "));
+        string texto = TextoVisivel(go);
+        if (!string.IsNullOrEmpty(texto)) sb.Append(" " + texto);
         for (int i = 0; i < go.transform.childCount; i++)
             if (go.transform.GetChild(i).gameObject.activeInHierarchy) sb.Append(Conteudo(go.transform.GetChild(i).gameObject));
         return sb.ToString();

@@ -488,7 +488,7 @@ namespace UnityEngine
         internal static void Manter(Object obj)
         {
             GameObject go = obj is Component c ? c.gameObject : obj as GameObject;
-            if (go != null) go.transform.gameObject.manter = true;
+            if (go != null) go.manter = true;
         }
     }
 }

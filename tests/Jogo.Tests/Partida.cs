@@ -29,14 +29,9 @@ public abstract class Partida : IDisposable
 
     protected string Tela() => Jogo.Tela();
 
-    /// <summary>The text that a line of the screen shows for the object called nome.</summary>
-    protected string Linha(string nome) => Linhas(nome).FirstOrDefault();
-
-    /// <summary>The screen's lines for the object called nome; "(nome" or "[nome" match as they are.</summary>
-    protected string[] Linhas(string nome) => Tela().Split('\n').Where(l => "([".Contains(nome[0]) ? l.StartsWith(nome)
-        : l.StartsWith(nome + ":") || l.StartsWith("[" + nome + "]") || l.StartsWith("(" + nome + ")")).ToArray();
-
-    protected static T Componente<T>(string nome) => Jogo.Achar(nome).GetComponent<T>();
+    /// <summary>The screen's line for the object called nome; "(nome" or "[nome" match as they are.</summary>
+    protected string Linha(string nome) => Tela().Split('\n').FirstOrDefault(l => "([".Contains(nome[0]) ? l.StartsWith(nome)
+        : l.StartsWith(nome + ":") || l.StartsWith("[" + nome + "]") || l.StartsWith("(" + nome + ")"));
 
     /// <summary>Starts a new game on the same save, as the next run of the program would.</summary>
     protected void Reabrir() => Jogo.Iniciar();
