@@ -20,6 +20,8 @@ public static class Cenas
     public static void Registrar()
     {
         Prefabs p = Motor.Prefab(() => new Prefabs());
+        // The project's layer collision matrix: shots pass through the pigeons' bite range.
+        Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Projetil"), LayerMask.NameToLayer("AlcanceInimigo"));
         foreach (var runa in p.runas) Motor.RegistrarRecurso("Runas/" + runa.Key, runa.Value);
         Motor.RegistrarCena("Menu", () => Menu(p));
         Motor.RegistrarCena("Cenario01", () => Partida(p));
@@ -462,7 +464,7 @@ public static class Cenas
         Texto("TituloResultado", fim.transform, "", "MENU_RESULTADO_TITULO");
         Texto("MensagemResultado", fim.transform, "", "MENU_RESULTADO_MSG");
         Resultado resultado = gameManager.resultado = Add<Resultado>(fim);
-        Text Valor(string nome, string chave) { Texto("Rotulo" + nome, fim.transform, "", chave); return Texto(nome, fim.transform); }
+        Text Valor(string nome, string chave) { Texto("Rotulo" + nome, fim.transform, "", chave); return Texto(nome, fim.transform, "0"); }
         resultado.txtPontos = Valor("ResultadoPontos", "MENU_RESULTADO_PONTOS");
         resultado.txtRounds = Valor("ResultadoRounds", "MENU_RESULTADO_ROUNDS");
         resultado.txtMoedas = Valor("ResultadoMoedas", "MENU_RESULTADO_MOEDAS");

@@ -66,9 +66,11 @@ public class Prefabs
 
         AnimationClip morte = Cenas.Clipe("Die", 1f, (0.1f, "EfeitosMorte", 0), (1f, "Destruir", 0));
         pombo = Inimigo("Pombo", 100, 100, 1, 20, morte);
-        Cenas.Add<SphereCollider>(pombo, s => { s.isTrigger = true; s.radius = 1f; s.center = new Vector3(0, 1, 0); });
+        GameObject alcance = Cenas.Obj("Alcance", pombo.transform);
+        alcance.layer = LayerMask.NameToLayer("AlcanceInimigo");
+        Cenas.Add<SphereCollider>(alcance, s => { s.isTrigger = true; s.radius = 1f; s.center = new Vector3(0, 1, 0); });
         Cenas.Add<MovimentoInimigo>(pombo);
-        Cenas.Add<AtaqueInimigo>(pombo, a => a.dano = 5);
+        Cenas.Add<AtaqueInimigo>(alcance, a => a.dano = 5);
 
         pombaMaga = Inimigo("PombaMaga", 10, 35, 3, 40, morte, Cenas.Clipe("Ataque", 0.4f, (0.2f, "Atacar", 0)));
         Cenas.Add<MovimentoPombaMaga>(pombaMaga);
@@ -145,6 +147,7 @@ public class Prefabs
     GameObject Projetil(string nome, Tiro.Alvo alvo, float velocidade, int dano)
     {
         GameObject go = Cenas.Obj(nome, null, 0, 1, 0);
+        go.layer = LayerMask.NameToLayer("Projetil");
         Cenas.Add<Rigidbody>(go, r => r.useGravity = false);
         Cenas.Add<SphereCollider>(go, c => { c.isTrigger = true; c.radius = 0.3f; });
         Cenas.Add<Tiro>(go, t => { t.alvo = alvo; t.velocidade = velocidade; t.dano = dano; t.hitParticle = efeito; });

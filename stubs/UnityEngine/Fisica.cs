@@ -3,8 +3,9 @@
  * (upright along the object's up axis) and axis-aligned boxes; Physics.Raycast and OverlapSphere
  * filter by layer mask and hit triggers, as Unity's default does; each fixed step integrates
  * rigidbodies (gravity, AddForce, MovePosition, MoveRotation) and sends OnTriggerEnter/Stay/Exit
- * and OnCollisionEnter from overlaps where at least one side has a rigidbody. There is no
- * collision response. NavMeshAgent walks straight at its speed and stops at stoppingDistance.
+ * and OnCollisionEnter from overlaps where at least one side has a rigidbody and the layer
+ * collision matrix (IgnoreLayerCollision) keeps their layers together. There is no collision
+ * response. NavMeshAgent walks straight at its speed and stops at stoppingDistance.
  */
 using System;
 using System.Collections.Generic;
@@ -137,6 +138,14 @@ namespace UnityEngine
             return achou;
         }
 
+        internal static readonly HashSet<(int, int)> camadasIgnoradas = new HashSet<(int, int)>();
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            if (ignore) { camadasIgnoradas.Add((layer1, layer2)); camadasIgnoradas.Add((layer2, layer1)); }
+            else { camadasIgnoradas.Remove((layer1, layer2)); camadasIgnoradas.Remove((layer2, layer1)); }
+        }
+
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) =>
             Ativos(layerMask).Where(c => Fisica.Distancia(c, position, position, radius) <= 0).ToArray();
     }
@@ -176,6 +185,7 @@ namespace UnityEngine
                     Collider a = todos[i], b = todos[j];
                     Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
                     if (a.gameObject == b.gameObject || (ra == null && rb == null) || (ra != null && ra == rb)) continue;
+                    if (Physics.camadasIgnoradas.Contains((a.gameObject.layer, b.gameObject.layer))) continue;
                     bool gatilho = a.isTrigger || b.isTrigger;
                     if (!gatilho && (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic)) continue;
                     if (Sobrepoe(a, b)) atuais[(a, b)] = gatilho;

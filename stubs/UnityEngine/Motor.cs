@@ -228,7 +228,7 @@ namespace UnityEngine
             {
                 bool algum = false;
                 foreach (MonoBehaviour mb in comportamentos.ToArray())
-                    if (!mb.iniciado && mb.acordado && !mb.destruido && mb.enabled && mb.gameObject.activeInHierarchy)
+                    if (!mb.iniciado && mb.acordado && !mb.destruido && mb.enabled && mb.gameObject.activeInHierarchy && !Destruindo(mb))
                     {
                         mb.iniciado = true;
                         algum = true;
@@ -237,6 +237,10 @@ namespace UnityEngine
                 if (!algum) return;
             }
         }
+
+        // An object whose Destroy is due gets no Start, as in Unity when it is destroyed before its first frame.
+        static bool Destruindo(MonoBehaviour mb) =>
+            destruicoes.Any(d => d.quando <= tempo + 1e-4f && (ReferenceEquals(d.obj, mb) || ReferenceEquals(d.obj, mb.gameObject)));
 
         static void Rodar(string mensagem)
         {

@@ -197,7 +197,7 @@ namespace UnityEngine
             dados.position = destino.transform.position;
             (inicio as IDragHandler)?.OnDrag(dados);
             Manipulador<IDropHandler>(destino)?.OnDrop(dados);
-            (inicio as IEndDragHandler)?.OnEndDrag(dados);
+            if (dados.pointerDrag != null) (inicio as IEndDragHandler)?.OnEndDrag(dados);
         }
 
         public static void Pressionar(string botao) => Input.Pressionar(botao);

@@ -92,6 +92,8 @@ public class MenuTests : Partida
         Jogar("arrastar \"Speed Rune\" SlotSelecao0");
         Assert.Equal("(Speed Rune) <RunaVelocidade>", Linha("(Speed Rune)"));
         Assert.Equal("Speed Rune", Jogo.Achar("SlotSelecao0").transform.GetChild(0).name);
+        Jogar("arrastar \"SlotSelecao0/Speed Rune\" \"InventarioSlot(Clone)#10\"", "arrastar \"Speed Rune\" SlotSelecao0");
+        Assert.NotNull(Jogo.Achar("SlotSelecao0/Speed Rune"));
 
         Jogar("clicar \"Life Rune\"");
         Assert.NotNull(Linha("(Life Rune)"));

@@ -78,6 +78,14 @@ public class PartidaTests : PartidaEmJogo
         Jogar("clicar SlotArma1");
         Assert.Equal("NomeArma: Pistol", Linha("NomeArma"));
         Assert.Equal("TextoMunicao: 14 / " + (municao[1] - 15), Linha("TextoMunicao"));
+
+        alvo = Esperar(i => Distancia(i) < 1.5f);
+        VidaJogador vida = Jogador.GetComponent<VidaJogador>();
+        int antes = vida.vidaAtual;
+        Mirar(alvo.transform.position + Vector3.up);
+        Jogar("segurar Fire1", "esperar 1", "soltar Fire1");
+        Assert.Equal(0, alvo.GetComponent<VidaInimigo>().vidaAtual);
+        Assert.True(vida.vidaAtual < antes);
     }
 
     [Fact]
@@ -98,7 +106,7 @@ public class PartidaTests : PartidaEmJogo
         Assert.True(Jogador.GetComponent<VidaJogador>().vidaAtual <= 95);
 
         Mirar(pombo.transform.position);
-        Jogar("tecla Fire1", "esperar 0.5", "tecla Fire1", "esperar 0.5");
+        Jogar("tecla Fire1", "esperar 0.2", "tecla Fire1", "esperar 0.3", "tecla Fire1", "esperar 0.5");
         Assert.Equal(0, pombo.GetComponent<VidaInimigo>().vidaAtual);
         Jogar("esperar 0.2");
         Assert.False(pombo.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled);
@@ -245,6 +253,7 @@ public class PartidaTests : PartidaEmJogo
         Assert.Equal("ResultadoPontos: " + pontos, Linha("ResultadoPontos"));
         Assert.Equal("ResultadoRounds: " + round, Linha("ResultadoRounds"));
         Assert.Equal("ResultadoMoedas: " + moedas, Linha("ResultadoMoedas"));
+        Assert.Equal("ResultadoBonus: 0", Linha("ResultadoBonus"));
         Assert.Equal("ResultadoMoedasTotal: " + moedas, Linha("ResultadoMoedasTotal"));
         Assert.Equal("(RunaResultado(Clone)) <" + coletada.Referencia + ">", Linha("(RunaResultado(Clone))"));
 
