@@ -21,6 +21,7 @@ public class ArmaProjetil : ArmaFogo
     {
         somArma.Play();
         GameObject flechaInstancia = Instantiate(projetil, transform.position, Quaternion.LookRotation(tiroRay.direction));
+        flechaInstancia.GetComponent<Tiro>().dano = dano;
     }
 
     public override void FinalizarAtaque()

@@ -21,6 +21,7 @@ public class Score : MonoBehaviour
         texto = GetComponent<Text>();
         pontos = 0;
         pontosAcumulados = 0;
+        multiplicador = 1;
         pontuacaoAnterior = pontos;
         AtualizarScore(0);
     }

@@ -30,12 +30,16 @@ public class ArmasTests : PartidaEmJogo
         Abater(6);
         Comprar("Arco");
         Assert.Equal("[SlotArma2] <MolduraAtiva> <Bow>", Linha("SlotArma2"));
+        Score.AtualizarScore(50);
+        Comprar("BarracaDanoArma");
+        Assert.Equal("DanoArma: 60", Linha("DanoArma"));
         GameObject alvo = Esperar(i => Distancia(i) < 12 && i.transform.position.z > 3);
         Mirar(alvo.transform.position + Vector3.up);
         Jogar("tecla Fire1");
         Assert.Equal(54, alvo.GetComponent<VidaInimigo>().vidaAtual);
+        VidaInimigo[] vidas = Inimigos.Select(i => i.GetComponent<VidaInimigo>()).ToArray();
         Jogar("esperar 0.8");
-        Assert.Equal(54 - 40, alvo.GetComponent<VidaInimigo>().vidaAtual);
+        Assert.Equal(0, Assert.Single(vidas, v => v.vidaAtual < 54).vidaAtual);
     }
 
     [Fact]

@@ -10,24 +10,26 @@ public class RegrasTests : PartidaEmJogo
     {
         Selecionar(2, 3, 4);
         EntrarNaPartida();
-        try
-        {
-            Abater(1);
-            Assert.Equal(40, Score.pontos);
-            for (int i = 0; i < 10 && Coletavel<Loot>() == null; i++) Abater(1);
-            Loot loot = Coletavel<Loot>();
-            IrPara(loot.transform.position + (Jogador.transform.position - loot.transform.position).normalized * 4, 0.3f);
-            Jogar("esperar 1");
-            Assert.True(loot.transform.position.y < -40);
+        Abater(1);
+        Assert.Equal(40, Score.pontos);
+        for (int i = 0; i < 10 && Coletavel<Loot>() == null; i++) Abater(1);
+        Loot loot = Coletavel<Loot>();
+        IrPara(loot.transform.position + (Jogador.transform.position - loot.transform.position).normalized * 4, 0.3f);
+        Jogar("esperar 1");
+        Assert.True(loot.transform.position.y < -40);
 
-            Vector3 antes = Jogador.transform.position;
-            Jogar("eixo Horizontal 1", "tecla Dash", "esperar 0.1", "eixo Horizontal 0");
-            Assert.True((Jogador.transform.position - antes).magnitude > 3);
-        }
-        finally
-        {
-            Score.SetMultiplicador(2, false);
-        }
+        Vector3 antes = Jogador.transform.position;
+        Jogar("eixo Horizontal 1", "tecla Dash", "esperar 0.1", "eixo Horizontal 0");
+        Assert.True((Jogador.transform.position - antes).magnitude > 3);
+
+        Jogar("tecla Pause", "clicar MenuPrincipal", "esperar 0.1");
+        EntrarNaPartida();
+        Abater(1);
+        Assert.Equal(40, Score.pontos);
+        Selecionar(3, 4);
+        EntrarNaPartida();
+        Abater(1);
+        Assert.Equal(20, Score.pontos);
     }
 
     [Fact]
