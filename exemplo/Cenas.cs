@@ -422,8 +422,8 @@ public static class Cenas
         controle.miraBotaoAtaqueJoystick = Ui("MiraBotaoAtaqueJoystick", m, false);
         controle.miraMovimentoScript = Add<Joystick>(Ui("MiraJoystick", m), j => j.enabled = false);
         controle.botaoAtaque = Ui("BotaoAtaque", m, false);
-        controle.botaoDash = Ui("BotaoDash", m, false);
-        controle.botaoPause = Botao("Pausar", m, null, gameManager.TogglePause, () => AdManager.Instance.ShowBanner()).gameObject;
+        controle.botaoDash = Add<Image>(Ui("BotaoDash", m, false), i => i.sprite = p.sprite).gameObject;
+        controle.botaoPause = Botao("Pausar", m, null, gameManager.TogglePause).gameObject;
         for (int i = 0; i < 3; i++)
         {
             int layout = i;
@@ -451,10 +451,10 @@ public static class Cenas
 
         // Pause menu, with the options
         GameObject pausa = gameManager.menuPause = Ui("MenuPausa", canvas, false);
-        gameManager.botaoContinuar = Botao("Continuar", pausa.transform, "MENU_PAUSE_CONTINUAR", gameManager.DespausarJogo, () => AdManager.Instance.CloseBanner()).gameObject;
+        gameManager.botaoContinuar = Botao("Continuar", pausa.transform, "MENU_PAUSE_CONTINUAR", gameManager.DespausarJogo).gameObject;
         Add<NavegacaoVoltar>(gameManager.botaoContinuar, n => n.menuSobreposto = ajudaControles);
         Botao("Controles", pausa.transform, "MENU_PAUSE_CONTROLES", () => ajudaControles.SetActive(true), gameManager.AdicionarSobreposto);
-        Botao("MenuPrincipal", pausa.transform, "MENU_PAUSE_MENU_PRINCIPAL", () => AdManager.Instance.CloseBanner(), () => loadLevel.CarregarLevel(0));
+        Botao("MenuPrincipal", pausa.transform, "MENU_PAUSE_MENU_PRINCIPAL", () => loadLevel.CarregarLevel(0));
         PainelOpcoes(opcoes, pausa.transform);
         loadLevel.imagemCarregando = Ui("CarregandoMenu", canvas, false);
         Texto("TextoCarregandoMenu", loadLevel.imagemCarregando.transform, "", "MENU_PAUSE_CARREGANDO_MENU");

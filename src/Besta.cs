@@ -28,7 +28,8 @@ public class Besta : ArmaFogo
         estaAtacando = true;
 
         somArma.Play();
-        CameraShaker.Instance.ShakeOnce(0.5f, 0.6f, .2f, .2f);
+        if (Opcoes.Instance.screenShake == 1)
+            CameraShaker.Instance.ShakeOnce(0.5f, 0.6f, .2f, .2f);
 
         luzArma.enabled = true;
         linhaTiro.enabled = true;

@@ -43,7 +43,8 @@ public class Explosivo : MonoBehaviour
 
     public void Explodir()
     {
-        EZCameraShake.CameraShaker.Instance.ShakeOnce(magnitudeExplosao, roughnessExplosao, .2f, .2f);
+        if (Opcoes.Instance.screenShake == 1)
+            EZCameraShake.CameraShaker.Instance.ShakeOnce(magnitudeExplosao, roughnessExplosao, .2f, .2f);
 
         somExplosao.clip = clipExplosao;
         somExplosao.Play();

@@ -117,6 +117,7 @@ public class GameManager : MonoBehaviour
             somMenu.Play();
             toggleCursor.SetCursorMenu();
             menuPause.SetActive(true);
+            AdManager.Instance.ShowBanner();
 
             eventSystem.SetSelectedGameObject(botaoContinuar);
         }
@@ -134,6 +135,12 @@ public class GameManager : MonoBehaviour
         musicaFundo.volume = musicaFundo.volume * 4;
         toggleCursor.SetCursorMira();
         menuPause.SetActive(false);
+        AdManager.Instance.CloseBanner();
+    }
+
+    private void OnDestroy()
+    {
+        AdManager.Instance.CloseBanner();
     }
 
     public void ComunicarJogadorMorto(bool mostrarGameOver)

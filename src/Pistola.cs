@@ -16,7 +16,8 @@ public class Pistola : ArmaFogo {
         estaAtacando = true;
         somArma.Play();
 
-        EZCameraShake.CameraShaker.Instance.ShakeOnce(0.5f, 0.6f, 0.2f, 0.2f);
+        if (Opcoes.Instance.screenShake == 1)
+            EZCameraShake.CameraShaker.Instance.ShakeOnce(0.5f, 0.6f, 0.2f, 0.2f);
 
         // efeitos
         luzArma.enabled = true; // por a luz na arma

@@ -7,5 +7,6 @@ public class RunaDash : MonoBehaviour
         GameObject jogador = GameObject.FindGameObjectWithTag("Player");
         MovimentoJogador movJogador = jogador.GetComponent<MovimentoJogador>();
         movJogador.dashHabilitado = true;
+        ControleManager.Instance.HabilitarBotaoDash();
     }
 }

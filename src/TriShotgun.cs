@@ -26,7 +26,8 @@ public class TriShotgun : ArmaFogo {
         estaAtacando = true;
         somArma.Play();
 
-        EZCameraShake.CameraShaker.Instance.ShakeOnce(0.5f, 1.0f, 0.2f, 0.2f);
+        if (Opcoes.Instance.screenShake == 1)
+            EZCameraShake.CameraShaker.Instance.ShakeOnce(0.5f, 1.0f, 0.2f, 0.2f);
         
         luzArma.enabled = true; // por a luz na arma
 

@@ -81,7 +81,8 @@ public class VidaJogador : MonoBehaviour
 
         somJogador.clip = clipDano;
         somJogador.Play();
-        CameraShaker.Instance.ShakeOnce(0.5f, 4.0f, 0.2f, 0.2f);
+        if (Opcoes.Instance.screenShake == 1)
+            CameraShaker.Instance.ShakeOnce(0.5f, 4.0f, 0.2f, 0.2f);
 
         ultimateJogador.ResetarKillstreak();
 

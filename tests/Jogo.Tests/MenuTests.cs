@@ -51,6 +51,11 @@ public class MenuTests : Partida
         Assert.Equal("[Efeitos] Efeitos = ligado", Linha("Efeitos"));
         Assert.Equal("[ScreenShake] Screen Shake = desligado", Linha("ScreenShake"));
         Assert.Equal(0.4f, AudioListener.volume);
+
+        Jogar("clicar VoltarOpcoes", "clicar Jogar", "clicar ConfirmarMapa", "clicar JogarPersonagem", "esperar 1.2", "clicar Dispensar", "tecla Fire1");
+        Assert.Null(EZCameraShake.CameraShaker.Instance.ultimoTremor);
+        Jogar("tecla Pause", "clicar ScreenShake", "tecla Pause", "esperar 0.3", "tecla Fire1");
+        Assert.NotNull(EZCameraShake.CameraShaker.Instance.ultimoTremor);
     }
 
     [Fact]

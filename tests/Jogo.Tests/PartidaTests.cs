@@ -29,6 +29,7 @@ public class PartidaTests : PartidaEmJogo
     [Fact]
     public void JogadorAndaMiraETrocaDeControle()
     {
+        Selecionar(4);
         EntrarNaPartida();
         IrPara(new Vector3(7, 0, 5));
         Assert.True((Jogador.transform.position - new Vector3(7, 0, 5)).magnitude < 0.5f);
@@ -44,6 +45,7 @@ public class PartidaTests : PartidaEmJogo
         Assert.True(Jogador.transform.position.x > 9);
 
         ControleManager controle = ControleManager.Instance;
+        Assert.True(controle.botaoDash.activeSelf);
         Jogar("clicar Layout2");
         Assert.True(controle.botaoAtaque.activeSelf && controle.miraMovimentoScript.enabled && !controle.miraAtaqueJoystick.activeSelf);
         Jogar("clicar MirarAtirar", "esperar 1", "clicar PararDeAtirar");
@@ -268,9 +270,9 @@ public class PartidaTests : PartidaEmJogo
     public void AnuncioDaUmaChanceUmaVezEOBannerAparecePausaSimPausaNao()
     {
         EntrarNaPartida();
-        Jogar("clicar Pausar", "clicar Continuar", "clicar Pausar");
+        Jogar("tecla Pause", "tecla Pause", "clicar Pausar");
         Assert.Equal("Anúncio: banner na tela", Tela().Split('\n').Last(l => l.Length > 0));
-        Jogar("clicar Continuar");
+        Jogar("tecla Pause");
         Assert.DoesNotContain("Anúncio", Tela());
 
         Morrer();
@@ -306,8 +308,11 @@ public class PartidaTests : PartidaEmJogo
         Jogar("esperar 0.5");
         Assert.NotEqual(parado, pombo.transform.position);
 
-        Jogar("tecla Pause", "clicar MenuPrincipal");
+        Jogar("tecla Pause");
+        Assert.Contains("Anúncio", Tela());
+        Jogar("clicar MenuPrincipal");
         Assert.Equal("Menu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.DoesNotContain("Anúncio", Tela());
     }
 
     [Fact]
