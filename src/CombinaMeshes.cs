@@ -26,16 +26,16 @@ public class CombinaMeshes : MonoBehaviour
             combine = new CombineInstance[meshFilters.Length];
         }
 
-        for (int i = 0; i < meshFilters.Length; i++)
+        for (int i = 0; i < combine.Length; i++)
         {
             combine[i].mesh = meshFilters[i + k].sharedMesh;
             combine[i].transform = Matrix4x4.TRS(
-                meshFilters[i].transform.localPosition,
-                meshFilters[i].transform.localRotation,
-                meshFilters[i].transform.localScale);
+                meshFilters[i + k].transform.localPosition,
+                meshFilters[i + k].transform.localRotation,
+                meshFilters[i + k].transform.localScale);
             // Deactivating index 0 also hides this object, which is why it is reactivated at the
             // end.
-            meshFilters[i].gameObject.SetActive(false);
+            meshFilters[i + k].gameObject.SetActive(false);
         }
 
         // A fresh Mesh is assigned so the combined result does not write into an existing mesh.
