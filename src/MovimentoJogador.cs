@@ -19,6 +19,7 @@ public class MovimentoJogador : MonoBehaviour
 
     public bool dashHabilitado;
     bool isDashing;
+    bool dashPedido;
     float timerDash;
     float duracaoDash = 0.1f;
     float cooldownDash = 1f;
@@ -44,6 +45,15 @@ public class MovimentoJogador : MonoBehaviour
         timerDash = cooldownDash;
         speedAnim = velocidade / 5f;
         sombraMobile.SetActive(false);
+    }
+
+    void Update()
+    {
+        // O botao e lido a cada frame: no FixedUpdate um GetButtonDown pode se perder
+        if (CrossPlatformInputManager.GetButtonDown("Dash"))
+        {
+            dashPedido = true;
+        }
     }
 
     void FixedUpdate()
@@ -80,7 +90,7 @@ public class MovimentoJogador : MonoBehaviour
             }
         }
 
-        if (CrossPlatformInputManager.GetButtonDown("Dash") && dashHabilitado && !isDashing && timerDash >= cooldownDash)
+        if (dashPedido && dashHabilitado && !isDashing && timerDash >= cooldownDash)
         {
             isDashing = true;
             timerDash = 0f;
@@ -96,6 +106,7 @@ public class MovimentoJogador : MonoBehaviour
             audioPlayer.Play();
             Dash();
         }
+        dashPedido = false;
     }
 
     void Dash()

@@ -75,7 +75,7 @@ namespace UnityEngine
             objetos.Clear(); comportamentos.Clear(); corrotinas.Clear(); agendados.Clear();
             destruicoes.Clear(); cenas.Clear(); recursos.Clear(); proximoQuadro.Clear(); excecoes.Clear();
             tempo = tempoReal = acumuladoFixo = 0; quadro = 0; cargaPendente = -1; operacaoPendente = null;
-            Time.timeScale = 1; Encerrado = false; cenaAtiva = default;
+            Time.timeScale = 1; Time.fixedDeltaTime = passo; Encerrado = false; cenaAtiva = default;
             Input.Limpar();
             Fisica.Limpar();
             PlayerPrefs.caminhoCarregado = null;

@@ -22,6 +22,17 @@ public class RegrasTests : PartidaEmJogo
         Jogar("eixo Horizontal 1", "tecla Dash", "esperar 0.1", "eixo Horizontal 0");
         Assert.True((Jogador.transform.position - antes).magnitude > 3);
 
+        // Physics at half the frame rate: the two presses fall on a frame with a physics step and on one without.
+        Time.fixedDeltaTime = 0.04f;
+        foreach (string volta in new[] { "esperar 1.22", "esperar 1.2" })
+        {
+            Jogar("eixo Horizontal -1", volta, "eixo Horizontal 0");
+            antes = Jogador.transform.position;
+            Jogar("eixo Horizontal 1", "tecla Dash", "esperar 0.1", "eixo Horizontal 0");
+            Assert.True((Jogador.transform.position - antes).magnitude > 2);
+        }
+        Time.fixedDeltaTime = 0.02f;
+
         Jogar("tecla Pause", "clicar MenuPrincipal", "esperar 0.1");
         EntrarNaPartida();
         Abater(1);
