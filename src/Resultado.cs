@@ -181,7 +181,8 @@ public class Resultado : MonoBehaviour
 
     private void ListarRunas()
     {
-        for (int i = 0; i < runasColetadas.Count; i++)
+        // As runas que a corrotina ja mostrou estao no painel
+        for (int i = panelRunas.transform.childCount; i < runasColetadas.Count; i++)
         {
             GameObject r = Instantiate(runaResultado, Vector3.zero, Quaternion.identity, panelRunas.transform);
             runasColetadas[i].InstanciaSprite();
