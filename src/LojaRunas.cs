@@ -3,8 +3,8 @@
  * free character; DesbloquearRunasPersonagem adds an unlocked character's runes. Each rune is
  * offered once, in a slot made from lojaSlot under slotPanel. Comprar spends the price from the
  * player's coins; on success the rune goes to the inventory, which saves, the open tooltip is
- * refreshed and OnCompraRealizada lets the slots recolour their prices. Too few coins change
- * nothing.
+ * refreshed and OnCompraRealizada lets the slots recolour their prices. Too few coins, or an
+ * inventory with no room for the rune, change nothing.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -65,7 +65,9 @@ public class LojaRunas : MonoBehaviour
 
     public void Comprar(Runa runa, int index)
     {
-        if (MoedaManager.GastarSaldoJogador(runa.Preco))
+        // Com os slots todos ocupados so cabe uma runa fragil que ja esta no inventario
+        bool cabe = inventario.runas.Exists(r => r.ID == -1) || (runa.Tipo == 1 && inventario.ExisteNoInventario(runa));
+        if (cabe && MoedaManager.GastarSaldoJogador(runa.Preco))
         {
             inventario.AddRuna(runa.ID);
             tooltip.AtualizarAposCompra();

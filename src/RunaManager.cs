@@ -117,7 +117,7 @@ public class RunaManager : MonoBehaviour
     private void AddRuna(Runa runa)
     {
         // A known ID only raises Quantidade. Otherwise the new entry takes the lowest free slot,
-        // so with slots 0 and 1 taken it gets Slot 2.
+        // so with slots 0 and 1 taken it gets Slot 2. With all 24 slots taken it is not kept.
         int index = GetIndex(runa);
 
         if(index != -1)
@@ -134,6 +134,11 @@ public class RunaManager : MonoBehaviour
                     index = i;
                     break;
                 }
+            }
+
+            if(index == -1)
+            {
+                return;
             }
             
             RunaDataTO runaData = new RunaDataTO();
