@@ -182,7 +182,8 @@ public class SaveManager : MonoBehaviour
                     {
                         for(int j = 0; j < runaDataToList[i].Runa.Nomes.Length; j++)
                         {
-                            json += "\"" + runaDataToList[i].Runa.Nomes[j] + "\"";
+                            // Written as a JSON string, so quotes, backslashes and line breaks are escaped.
+                            json += new JsonData(runaDataToList[i].Runa.Nomes[j]).ToJson();
                             // Commas go only between elements. With three names, j = 0 and j = 1
                             // each get one and j = 2 gets none.
                             if(j < runaDataToList[i].Runa.Nomes.Length - 1)
@@ -198,7 +199,7 @@ public class SaveManager : MonoBehaviour
                     {
                         for(int j = 0; j < runaDataToList[i].Runa.Descricoes.Length; j++)
                         {
-                            json += "\"" + runaDataToList[i].Runa.Descricoes[j] + "\"";
+                            json += new JsonData(runaDataToList[i].Runa.Descricoes[j]).ToJson();
                             if(j < runaDataToList[i].Runa.Descricoes.Length - 1)
                             {
                                 json += ",";
@@ -254,7 +255,7 @@ public class SaveManager : MonoBehaviour
             {
                 for(int j = 0; j < runasSelecionadas[i].Nomes.Length; j++)
                 {
-                    json += "\"" + runasSelecionadas[i].Nomes[j] + "\"";
+                    json += new JsonData(runasSelecionadas[i].Nomes[j]).ToJson();
                     if(j < runasSelecionadas[i].Nomes.Length - 1)
                     {
                         json += ",";
@@ -268,7 +269,7 @@ public class SaveManager : MonoBehaviour
             {
                 for(int j = 0; j < runasSelecionadas[i].Descricoes.Length; j++)
                 {
-                    json += "\"" + runasSelecionadas[i].Descricoes[j] + "\"";
+                    json += new JsonData(runasSelecionadas[i].Descricoes[j]).ToJson();
                     if(j < runasSelecionadas[i].Descricoes.Length - 1)
                     {
                         json += ",";
