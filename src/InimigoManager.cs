@@ -38,8 +38,8 @@ public class InimigoManager : MonoBehaviour
             {
                 pontosSpawn[i] = regiaoInicial.GetChild(i + 1).GetComponent<Transform>();
             }
+            AddSpawns(pontosSpawn);
         }
-        AddSpawns(pontosSpawn);
 
         ultimateJogador = GameObject.FindGameObjectWithTag("Player").GetComponent<Ultimate>();
         jogador = ultimateJogador.transform;

@@ -189,7 +189,6 @@ public class InventarioRunas : MonoBehaviour
             if (runas[r].ID == runa.ID)
             {
                 quantidade += slots[r].transform.GetChild(0).GetComponent<RunaData>().quantidade;
-                break;
             }
         }
 

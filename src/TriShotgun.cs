@@ -40,11 +40,11 @@ public class TriShotgun : ArmaFogo {
 
     private void Atirar(LineRenderer linhaTiro, Quaternion offsetAngulo) {
         linhaTiro.enabled = true; // habilitar o tiro
-        linhaTiro.SetPosition(0, transform.position); // o tiro comeca na ponta da arma
+        linhaTiro.SetPosition(0, linhaTiro.transform.position); // o tiro comeca na ponta da arma
         
         // mudar a direcao do tiroRay a partir do offset / mudar tiroRay para cada ponta e tiroShotgun
         tiroShotgun = tiroRay; // tiroRay eh base para o desenhar do ray
-        tiroShotgun.origin = transform.position; // mudar ponto de origem para ponta da arma 1, 2 ou 3
+        tiroShotgun.origin = linhaTiro.transform.position; // mudar ponto de origem para ponta da arma 1, 2 ou 3
         tiroShotgun.direction = offsetAngulo * (tiroRay.direction);
 
         // raycast

@@ -16,7 +16,7 @@ namespace UnityEngine.PostProcessing
     /// </summary>
     public sealed class MaterialFactory : IDisposable
     {
-        const HideFlags HideAndDontSave = HideFlags.DontSave;
+        const HideFlags HideAndDontSave = HideFlags.HideAndDontSave;
 
         /// <summary>
         /// Keyed by the full shader path passed to Get; each value is the only material built for
