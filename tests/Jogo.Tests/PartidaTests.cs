@@ -146,6 +146,10 @@ public class PartidaTests : PartidaEmJogo
     [Fact]
     public void ColetaveisDaoPontosMoedasMunicaoERunas()
     {
+        SaveManager.Instance.SalvarMoedas(750, true);
+        Reabrir();
+        Jogar(Enumerable.Repeat("clicar \"Life Rune\"", 25).Prepend("clicar Loja").Append("clicar VoltarLoja").ToArray());
+        Assert.Equal("Saldo: 30", Linha("Saldo"));
         EntrarNaPartida();
         RunaManager runas = GameObject.FindGameObjectWithTag("RunaManager").GetComponent<RunaManager>();
         List<string> coletados = new List<string>();
@@ -251,13 +255,15 @@ public class PartidaTests : PartidaEmJogo
         Assert.Equal("VidaInfo: 100 / 100", Linha("VidaInfo"));
         Morrer();
         int pontos = Score.pontosAcumulados, moedas = MoedaManager.saldoPartida, round = RoundManager.Instance.roundAtual;
-        Jogar("esperar 2.1", "clicar Cancelar", "esperar 5");
+        Jogar("esperar 2.1", "clicar Cancelar");
+        for (int i = 0; i < 300 && Jogo.Achar("RunaResultado(Clone)") == null; i++) Jogar("esperar 0.02");
+        Jogar("tecla Fire1");
         Assert.Equal("ResultadoPontos: " + pontos, Linha("ResultadoPontos"));
         Assert.Equal("ResultadoRounds: " + round, Linha("ResultadoRounds"));
         Assert.Equal("ResultadoMoedas: " + moedas, Linha("ResultadoMoedas"));
         Assert.Equal("ResultadoBonus: 0", Linha("ResultadoBonus"));
         Assert.Equal("ResultadoMoedasTotal: " + moedas, Linha("ResultadoMoedasTotal"));
-        Assert.Equal("(RunaResultado(Clone)) <" + coletada.Referencia + ">", Linha("(RunaResultado(Clone))"));
+        Assert.Equal(new[] { "(RunaResultado(Clone)) <" + coletada.Referencia + ">" }, Tela().Split('\n').Where(l => l.StartsWith("(RunaResultado")));
 
         Jogar("clicar Restart", "esperar 0.1");
         Assert.Equal("Pontos: 0", Linha("Pontos"));
