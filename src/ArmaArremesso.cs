@@ -102,7 +102,7 @@ public class ArmaArremesso : Arma
 
     public override void IniciarAtaque()
     {
-        armamentoInstancia = Instantiate(armamento, (transform.position), transform.rotation);
+        armamentoInstancia = Instantiate(armamento, transform.position, transform.rotation);
         rigArmamento = armamentoInstancia.GetComponent<Rigidbody>();
         colArmamento = armamentoInstancia.GetComponent<Collider>();
         expArmamento = armamentoInstancia.GetComponent<Explosivo>();

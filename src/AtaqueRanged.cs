@@ -38,7 +38,7 @@ public class AtaqueRanged : MonoBehaviour {
         audioInimigo.clip = clipRajada;
         audioInimigo.Play();
 
-        GameObject tiroGO = (GameObject)Instantiate(tiro, transform.position + tiro.transform.position, transform.rotation);
+        GameObject tiroGO = Instantiate(tiro, transform.position + tiro.transform.position, transform.rotation);
         tiroGO.GetComponent<Tiro>().dano = dano;
     }
 }

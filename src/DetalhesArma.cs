@@ -20,7 +20,7 @@ public class DetalhesArma : MonoBehaviour
 
     public void RefreshDisplay()
     {
-        nome.text = "" + arma.Nome;
+        nome.text = arma.Nome;
         dano.text = "" + arma.dano;
         disparo.text = "" + (200f - arma.tempoAtaque*100f);
     }

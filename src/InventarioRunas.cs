@@ -35,7 +35,7 @@ public class InventarioRunas : MonoBehaviour
         for (int i = 0; i < numeroSlots; i++)
         {
             runas.Add(new Runa());        
-            slots.Add(Instantiate(inventarioSlot) as GameObject);
+            slots.Add(Instantiate(inventarioSlot));
             slots[i].transform.SetParent(slotPanel.transform);
             slots[i].transform.localScale = Vector3.one;
             slots[i].GetComponent<RunaSlot>().index = i;

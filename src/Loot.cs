@@ -30,7 +30,7 @@ public abstract class Loot : MonoBehaviour
         {
             // Covers 7 × deltaTime of the remaining gap each frame, about 12% at 60 fps, toward
             // one unit above the target.
-            transform.position = Vector3.Lerp(transform.position, (destinoIma.position + offsetIma), 7 * Time.deltaTime);
+            transform.position = Vector3.Lerp(transform.position, destinoIma.position + offsetIma, 7 * Time.deltaTime);
         } else
         {
             // The timer is never reset, and it pauses while the magnet pulls the object.

@@ -23,7 +23,7 @@ public class LootManager : MonoBehaviour
             totalProbabilidade += p;
         }
 
-        float aleatorio = (Random.value) * totalProbabilidade;
+        float aleatorio = Random.value * totalProbabilidade;
 
         for (int i = 0; i < probabilidades.Length; i++)
         {

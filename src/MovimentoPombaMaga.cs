@@ -82,7 +82,7 @@ public class MovimentoPombaMaga : MovimentoInimigo
     {
         // Faces jogador rather than perseguindo. With velocidadeMira 2 at 60 fps, each frame
         // closes about 3.3% of the remaining angle.
-        Quaternion destino = Quaternion.LookRotation((jogador.position - transform.position));
+        Quaternion destino = Quaternion.LookRotation(jogador.position - transform.position);
         transform.rotation = Quaternion.Slerp(transform.rotation, destino, Time.deltaTime * velocidadeMira);
 
         // Ir atrás do bloqueio caso inimigo tenha ido atrás

@@ -70,7 +70,7 @@ public class Opcoes : MonoBehaviour {
             toggleEfeitos.isOn = false;
         }
 
-        toggleScreenShake.isOn = screenShake == 1 ? true : false;
+        toggleScreenShake.isOn = screenShake == 1;
 
         if (idioma != idiomaAntigo) {
             idiomaAntigo = idioma;

@@ -118,9 +118,9 @@ public class Tooltip : MonoBehaviour
             data += "<color=#FFFFFF><b>" + Idioma.idiomaSelecionado["RUNA_EFEITO_NAO_ACUMULAVEL"] + "</b></color>\n\n";
         // Types other than 0 and 1 add no type line.
         if (runa.Tipo == 0)
-            data += "<color=#00f6ff><b>" + Idioma.idiomaSelecionado["RUNA_FORTIFICADA"] + "</b></color>" + "";
+            data += "<color=#00f6ff><b>" + Idioma.idiomaSelecionado["RUNA_FORTIFICADA"] + "</b></color>";
         else if (runa.Tipo == 1)
-            data += "<color=#FFFF00><b>" + Idioma.idiomaSelecionado["RUNA_FRAGIL"] + "</b></color>" + "";
+            data += "<color=#FFFF00><b>" + Idioma.idiomaSelecionado["RUNA_FRAGIL"] + "</b></color>";
         if (tooltipLoja)
         {
             data += "\n<color=#ffffff>" + Idioma.idiomaSelecionado["RUNA_NO_INVENTARIO"] + ": " + quantidadeNoInv + "</color>";

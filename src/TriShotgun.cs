@@ -45,7 +45,7 @@ public class TriShotgun : ArmaFogo {
         // mudar a direcao do tiroRay a partir do offset / mudar tiroRay para cada ponta e tiroShotgun
         tiroShotgun = tiroRay; // tiroRay eh base para o desenhar do ray
         tiroShotgun.origin = linhaTiro.transform.position; // mudar ponto de origem para ponta da arma 1, 2 ou 3
-        tiroShotgun.direction = offsetAngulo * (tiroRay.direction);
+        tiroShotgun.direction = offsetAngulo * tiroRay.direction;
 
         // raycast
         if (Physics.Raycast(tiroShotgun, out tiroHit, alcance, mascaraAtiravel)) {
