@@ -78,13 +78,11 @@ public class GameManager : MonoBehaviour
         nomeMapa = SceneManager.GetActiveScene().name;
         tempoIniciado = Time.time;
 
-        string nomeEvento = "PartidaIniciada";
-
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         parameters.Add("mapa", nomeMapa);
         parameters.Add("personagem", personagemSelecionado);
 
-        Analytics.CustomEvent(nomeEvento, parameters);
+        Analytics.CustomEvent("PartidaIniciada", parameters);
     }
 
     // Update is called once per frame

@@ -64,7 +64,6 @@ public class Resultado : MonoBehaviour
         coroutine = StartCoroutine(AtualizarValores());
 
         // analytics
-        string evento = "PartidaFinalizada";
         var opcoes = new Dictionary<string, object>{
             {"pontos", Score.pontosAcumulados},
             {"moedas", MoedaManager.saldoPartida},
@@ -78,7 +77,7 @@ public class Resultado : MonoBehaviour
             {"duracaoPartida", Time.time - GameManager.Instance.tempoIniciado}
         };
 
-        Analytics.CustomEvent(evento, opcoes);
+        Analytics.CustomEvent("PartidaFinalizada", opcoes);
     }
 
     IEnumerator AtualizarValores()

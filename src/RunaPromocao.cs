@@ -5,7 +5,6 @@ public class RunaPromocao : MonoBehaviour
     public float reajuste = 0.5f;
     void Start()
     {
-        GameManager gm = GameManager.Instance;
-        gm.ReajustarPrecos(reajuste);
+        GameManager.Instance.ReajustarPrecos(reajuste);
     }
 }

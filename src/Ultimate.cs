@@ -67,13 +67,12 @@ public abstract class Ultimate : MonoBehaviour
 
     public virtual void UsarUltimate()
     {
-        string nomeEvento = "UltimateUtilizado";
         Dictionary<string, object> data = new Dictionary<string, object>();
         data.Add("personagem", GameManager.personagemSelecionado);
         data.Add("round", RoundManager.Instance.roundAtual);
         data.Add("mapa", GameManager.Instance.nomeMapa);
 
-        UnityEngine.Analytics.Analytics.CustomEvent(nomeEvento, data);
+        UnityEngine.Analytics.Analytics.CustomEvent("UltimateUtilizado", data);
     }    
 
     public void InimigoMorto(int pontuacao)

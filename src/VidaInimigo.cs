@@ -158,8 +158,7 @@ public class VidaInimigo : MonoBehaviour
         }
         if (RoundManager.Instance.Cagar)
         {
-            Vector3 posicaoCoco = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-            Instantiate(coco, posicaoCoco, Quaternion.identity);
+            Instantiate(coco, transform.position, Quaternion.identity);
         }
 
         Analytics.CustomEvent("InimigoMorto", new Dictionary<string, object>

@@ -16,8 +16,6 @@ namespace UnityEngine.PostProcessing
     /// </summary>
     public sealed class MaterialFactory : IDisposable
     {
-        const HideFlags HideAndDontSave = HideFlags.HideAndDontSave;
-
         /// <summary>
         /// Keyed by the full shader path passed to Get; each value is the only material built for
         /// that path since the last Dispose.
@@ -53,7 +51,7 @@ namespace UnityEngine.PostProcessing
                 mat = new Material(shader)
                 {
                     name = string.Format("PostFX - {0}", shaderName.Substring(shaderName.LastIndexOf("/") + 1)),
-                    hideFlags = HideAndDontSave
+                    hideFlags = HideFlags.HideAndDontSave
                 };
 
                 m_Materials.Add(shaderName, mat);
@@ -70,8 +68,7 @@ namespace UnityEngine.PostProcessing
             foreach (var mat in m_Materials)
             {
                 // Discard material
-                var material = mat.Value;
-                GraphicsUtils.Destroy(material);
+                GraphicsUtils.Destroy(mat.Value);
             }
 
             m_Materials.Clear();
