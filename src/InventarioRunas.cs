@@ -70,16 +70,16 @@ public class InventarioRunas : MonoBehaviour
                 if (runas[r].ID == -1)
                 {
                     runas[r] = runa;
-                    GameObject removedor = Instantiate(inventarioRuna, slots[r].transform);
-                    RunaData data = removedor.GetComponent<RunaData>();
+                    GameObject iconeRuna = Instantiate(inventarioRuna, slots[r].transform);
+                    RunaData data = iconeRuna.GetComponent<RunaData>();
                     data.runa = runa;
                     data.quantidade = 1;
                     data.slot = r;
                     runaDataList.Add(data);
-                    removedor.transform.position = slots[r].transform.position;
+                    iconeRuna.transform.position = slots[r].transform.position;
                     runa.InstanciaSprite();
-                    removedor.GetComponent<Image>().sprite = runa.Sprite;
-                    removedor.name = runa.Nome;
+                    iconeRuna.GetComponent<Image>().sprite = runa.Sprite;
+                    iconeRuna.name = runa.Nome;
                     break;
                 }
             }
@@ -100,16 +100,16 @@ public class InventarioRunas : MonoBehaviour
             if (runas[slot].ID == -1)
             {
                 runas[slot] = runa;
-                GameObject removedor = Instantiate(inventarioRuna, slots[slot].transform);
-                RunaData data = removedor.GetComponent<RunaData>();
+                GameObject iconeRuna = Instantiate(inventarioRuna, slots[slot].transform);
+                RunaData data = iconeRuna.GetComponent<RunaData>();
                 data.runa = runa;
                 data.quantidade = 1;
                 data.slot = slot;
                 runaDataList.Add(data);
-                removedor.transform.position = slots[slot].transform.position;
+                iconeRuna.transform.position = slots[slot].transform.position;
                 runa.InstanciaSprite();
-                removedor.GetComponent<Image>().sprite = runa.Sprite;
-                removedor.name = runa.Nome;
+                iconeRuna.GetComponent<Image>().sprite = runa.Sprite;
+                iconeRuna.name = runa.Nome;
             }
         }
     }
@@ -133,8 +133,8 @@ public class InventarioRunas : MonoBehaviour
     {
         runas[slot] = new Runa(runa.ID, runa.Nomes, runa.Descricoes, runa.Preco, runa.Tipo, runa.EfeitoAcumulavel, runa.Permissoes, runa.Referencia);
 
-        GameObject removedor = Instantiate(inventarioRuna, slots[slot].transform);
-        RunaData data = removedor.GetComponent<RunaData>();
+        GameObject iconeRuna = Instantiate(inventarioRuna, slots[slot].transform);
+        RunaData data = iconeRuna.GetComponent<RunaData>();
         data.runa = runa;
         data.quantidade = quantidade;
 
@@ -145,10 +145,10 @@ public class InventarioRunas : MonoBehaviour
 
         data.slot = slot;
         runaDataList.Add(data);
-        removedor.transform.position = slots[slot].transform.position;
+        iconeRuna.transform.position = slots[slot].transform.position;
         runa.InstanciaSprite();
-        removedor.GetComponent<Image>().sprite = runa.Sprite;
-        removedor.name = runa.Nome;
+        iconeRuna.GetComponent<Image>().sprite = runa.Sprite;
+        iconeRuna.name = runa.Nome;
     }
 
     public bool ExisteNoInventario(Runa runa)

@@ -94,12 +94,12 @@ public class RoundManager : MonoBehaviour
         //3. Velocidade Inimigo
         float velInimRaw = 0.00005f * Mathf.Pow(roundAtual, 3f) + 0.002f * Mathf.Pow(roundAtual, 2f) + 0.05f * roundAtual + velocidadeInimigo;
         //4. Tempo Spawn Inimigo
-        float timeidRaw = -0.00005f * Mathf.Pow(roundAtual, 3f) - 0.0015f * Mathf.Pow(roundAtual, 2f) - 0.002f * roundAtual + tempoSpawn;
+        float tempoSpawnRaw = -0.00005f * Mathf.Pow(roundAtual, 3f) - 0.0015f * Mathf.Pow(roundAtual, 2f) - 0.002f * roundAtual + tempoSpawn;
 
         totalInimigos = Mathf.RoundToInt(numInimRaw);
         vidaMaximaInimigo = Mathf.RoundToInt(vidaInimRaw);
         velocidadeMaxima = (velInimRaw <= 14f) ? velInimRaw : 14f;
-        tempoSpawnAtual = (timeidRaw >= 0.1f) ? timeidRaw : 0.1f;
+        tempoSpawnAtual = (tempoSpawnRaw >= 0.1f) ? tempoSpawnRaw : 0.1f;
         if (roundAtual >= roundCoco)
         {
             probCocoAtual = 0.00005f * Mathf.Pow(roundAtual - roundCoco, 3f) + 0.040f * Mathf.Pow(roundAtual - roundCoco, 2f) + 0.70f * (roundAtual - roundCoco) + probCoco;

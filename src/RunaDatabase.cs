@@ -9,8 +9,8 @@ public class RunaDatabase : MonoBehaviour
 
     void Awake()
     {
-        TextAsset tfa = Resources.Load<TextAsset>("Runas/Runas");
-        runaData = JsonMapper.ToObject(tfa.ToString());
+        TextAsset arquivoRunas = Resources.Load<TextAsset>("Runas/Runas");
+        runaData = JsonMapper.ToObject(arquivoRunas.ToString());
         PopularLista();
     }
 

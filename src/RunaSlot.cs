@@ -78,11 +78,11 @@ public class RunaSlot : MonoBehaviour, IDropHandler, ISelectHandler
             else if (!item.runaSelecao && item.slot != index)
             {
                 Transform alvo = transform.GetChild(0);
-                RunaData aux = alvo.GetComponent<RunaData>();
-                aux.slot = item.slot;
+                RunaData dataAlvo = alvo.GetComponent<RunaData>();
+                dataAlvo.slot = item.slot;
                 alvo.SetParent(inv.slots[item.slot].transform);
                 alvo.position = inv.slots[item.slot].transform.position;
-                inv.runas[item.slot] = aux.runa;
+                inv.runas[item.slot] = dataAlvo.runa;
                 inv.runas[index] = item.runa;
                 item.slot = index;
                 item.transform.SetParent(this.transform);
@@ -98,9 +98,9 @@ public class RunaSlot : MonoBehaviour, IDropHandler, ISelectHandler
                 else
                 {
                     Transform alvo = transform.GetChild(0);
-                    RunaData aux = alvo.GetComponent<RunaData>();
-                    Runa auxRuna = inv.runas[index];
-                    inv.UsarRuna(aux);
+                    RunaData dataAlvo = alvo.GetComponent<RunaData>();
+                    Runa runaAlvo = inv.runas[index];
+                    inv.UsarRuna(dataAlvo);
 
                     if (inv.runas[index].ID == -1)
                     {
@@ -113,7 +113,7 @@ public class RunaSlot : MonoBehaviour, IDropHandler, ISelectHandler
 
                     int slot = item.slot;
                     sel.RemoverRuna(item);
-                    sel.AddRuna(auxRuna, slot);
+                    sel.AddRuna(runaAlvo, slot);
                 }
             }
         }
@@ -127,9 +127,9 @@ public class RunaSlot : MonoBehaviour, IDropHandler, ISelectHandler
             else if (item.runa.ID != sel.runas[index].ID)
             {
                 Transform alvo = transform.GetChild(0);
-                RunaData aux = alvo.GetComponent<RunaData>();
-                Runa auxRuna = sel.runas[index];
-                sel.RemoverRuna(aux);
+                RunaData dataAlvo = alvo.GetComponent<RunaData>();
+                Runa runaAlvo = sel.runas[index];
+                sel.RemoverRuna(dataAlvo);
                 sel.AddRuna(item.runa, index);
 
                 int slot = item.slot;
@@ -137,11 +137,11 @@ public class RunaSlot : MonoBehaviour, IDropHandler, ISelectHandler
 
                 if (inv.runas[slot].ID == -1)
                 {
-                    inv.AddRuna(auxRuna, slot);
+                    inv.AddRuna(runaAlvo, slot);
                 }
                 else
                 {
-                    inv.AddRuna(auxRuna);
+                    inv.AddRuna(runaAlvo);
                 }
             }
         }

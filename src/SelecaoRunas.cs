@@ -94,15 +94,15 @@ public class SelecaoRunas : MonoBehaviour
 
     public int TotalRunas()
     {
-        int aux = 0;
+        int total = 0;
 
         foreach (Runa r in runas)
         {
             if (r.ID != -1)
-                aux++;
+                total++;
         }
 
-        return aux;
+        return total;
     }
 
     /// <summary>

@@ -10,7 +10,7 @@ public class VariacaoPitch : MonoBehaviour
 
     private void Awake()
     {
-        AudioSource _source = GetComponent<AudioSource>();
-        _source.pitch = Random.Range(_source.pitch - range, _source.pitch + range);
+        AudioSource audioSource = GetComponent<AudioSource>();
+        audioSource.pitch = Random.Range(audioSource.pitch - range, audioSource.pitch + range);
     }
 }
