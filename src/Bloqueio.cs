@@ -40,7 +40,7 @@ public class Bloqueio : ItemPartida
             pontosSpawnRegiao = new Transform[regiao.childCount - 1];
             for (int i = 0; i < pontosSpawnRegiao.Length; i++)
             {
-                pontosSpawnRegiao[i] = regiao.GetChild(i + 1).GetComponent<Transform>();
+                pontosSpawnRegiao[i] = regiao.GetChild(i + 1);
             }
         }
 
@@ -50,7 +50,7 @@ public class Bloqueio : ItemPartida
             pontosSpawnAlternativo = new Transform[regiaoAlternativa.childCount - 1];
             for (int i = 0; i < pontosSpawnAlternativo.Length; i++)
             {
-                pontosSpawnAlternativo[i] = regiaoAlternativa.GetChild(i + 1).GetComponent<Transform>();
+                pontosSpawnAlternativo[i] = regiaoAlternativa.GetChild(i + 1);
             }
         }
     }

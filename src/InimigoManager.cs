@@ -36,7 +36,7 @@ public class InimigoManager : MonoBehaviour
 
             for (int i = 0; i < pontosSpawn.Length; i++)
             {
-                pontosSpawn[i] = regiaoInicial.GetChild(i + 1).GetComponent<Transform>();
+                pontosSpawn[i] = regiaoInicial.GetChild(i + 1);
             }
             AddSpawns(pontosSpawn);
         }
